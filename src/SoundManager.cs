@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the sound list only.
+/// </summary>
+public class SoundManager : MonoBehaviour {
+	public PlaySound[] sounds;
+}

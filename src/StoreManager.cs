@@ -1,0 +1,6 @@
+/// <summary>
+/// Has no state or behaviour.
+/// </summary>
+public class StoreManager {
+	public StoreManager() { }
+}
