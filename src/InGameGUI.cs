@@ -129,13 +129,13 @@ public class InGameGUI : MonoBehaviour
 		if (GUI.Button(levelSelectRect, levelSelectIcon, GUI.skin.label))
 		{
 			//If adventure mode, shortcut to the level select screen
-			if(Director.mode == Director.Modes.Adventure) Director.goToLevelSelect=true;
+			if(Director.mode == Director.Modes.Normal) Director.goToLevelSelect=true;
  
 			LoadLevel("main");
 		}
  
 		//Play again
-		if (Director.mode == Director.Modes.Adventure && GUI.Button(replayLevelRect, replayIcon, GUI.skin.label))
+		if (Director.mode == Director.Modes.Normal && GUI.Button(replayLevelRect, replayIcon, GUI.skin.label))
 		{
             Director.analytics.RecordEvent("Restarted level " + Director.currentLevel);
 			// A replay resets the level in place without reloading the scene, then unpauses and
@@ -190,7 +190,7 @@ public class InGameGUI : MonoBehaviour
 		}
  
 		//Play Again
-		if (Director.mode == Director.Modes.Adventure && GUI.Button(resumeRect, replayIcon, GUI.skin.label))
+		if (Director.mode == Director.Modes.Normal && GUI.Button(resumeRect, replayIcon, GUI.skin.label))
 		{
             Director.analytics.RecordEvent("Restarted level " + Director.currentLevel);
 			Director.game.Reset();
@@ -209,7 +209,7 @@ public class InGameGUI : MonoBehaviour
 		if (GUI.Button(levelSelectRect, levelSelectIcon, GUI.skin.label))
 		{
 			//If adventure mode, shortcut to the level select screen
-			if(Director.mode == Director.Modes.Adventure) Director.goToLevelSelect = true;
+			if(Director.mode == Director.Modes.Normal) Director.goToLevelSelect = true;
 			LoadLevel("main");
 		}
 	}
@@ -600,7 +600,7 @@ public class InGameGUI : MonoBehaviour
 		loadingPlane.transform.position = newPos;
 		// In Adventure the plane stays opaque until the intro pan has started, so the level is not
 		// shown before the camera moves. It is still moved to follow the camera every frame.
-		if (Director.mode == Director.Modes.Adventure && Director.game.pan != null && !Director.game.pan.startedPanning) return;
+		if (Director.mode == Director.Modes.Normal && Director.game.pan != null && !Director.game.pan.startedPanning) return;
  
 		// Alpha drops by loadingFadeTime per second; at 1 a full fade takes about 0.95 s before
 		// the 0.05 cutoff hides the plane.
@@ -650,12 +650,12 @@ public class InGameGUI : MonoBehaviour
 		if (GUI.Button(levelSelectRect, levelSelectIcon, GUI.skin.label))
 		{
 			//If adventure mode, shortcut to the level select screen
-			if(Director.mode == Director.Modes.Adventure) Director.goToLevelSelect=true;
+			if(Director.mode == Director.Modes.Normal) Director.goToLevelSelect=true;
             Director.analytics.RecordEvent("Abandoned level " + Director.currentLevel);
 			LoadLevel("main");
 		}
  
-		if (Director.mode == Director.Modes.Adventure && GUI.Button(replayLevelRect, replayIcon, GUI.skin.label))
+		if (Director.mode == Director.Modes.Normal && GUI.Button(replayLevelRect, replayIcon, GUI.skin.label))
 		{
             Director.analytics.RecordEvent("Restarted level " + Director.currentLevel);
 			Director.game.Reset();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Utilities;
 
 public class PlayerManager {
 	public Dictionary<PowerUp, int> powerUps;

@@ -43,7 +43,7 @@ public class Tutorial : MonoBehaviour {
 	
 	void OnGUI() {
 		
-		if (Director.game != null && Director.game.pan.finishedPanning && Director.game.state == Director.States.Load) {
+		if (Director.game != null && Director.game.pan.finishedPanning && Director.game.state == GameManager.States.Playing) {
 			GUI.DrawTexture(tapRect, tapAnywhere);
 		}
 	}
