@@ -136,6 +136,10 @@ public class GameManager {
 			if( pan != null && Director.mode == Director.Modes.Normal ) FreezePlayer();
 		}
 		
+		// Counted from the live pickups; after a Reset the old ones last until the end of the frame.
+		fireflyCount = Utilities.GetComponentsInChildren<Star>(resetLevel.pickupsPrefab.transform).Length
+			+ Utilities.GetComponentsInChildren<Cupcake>(resetLevel.pickupsPrefab.transform).Length
+			+ Utilities.GetComponentsInChildren<HiddenSecret>(resetLevel.pickupsPrefab.transform).Length;
 	}
 	
 	

@@ -987,6 +987,7 @@ public class MainMenuGUI : MonoBehaviour
 
 		if (!Director.freeVersion && GUI.Button(premiumRect, premiumButton, GUI.skin.label))
 		{
+			inPremium = true;
 		}
 		if (Screen.height < 600)
 		{
@@ -1003,6 +1004,7 @@ public class MainMenuGUI : MonoBehaviour
 			{
 				if (GUI.Button(messageRect, currentMessage, GUI.skin.label))
 				{
+					inPremium = true;
 				}
 			}
 			else
@@ -1079,7 +1081,6 @@ public class MainMenuGUI : MonoBehaviour
 					// buys the item and leaves zero.
 					if (Director.player.coins >= pair.Value && canGiveItem)
 					{
-						Director.player.powerUps[pair.Key]++;
 						Director.player.coins -= pair.Value;
 						Director.analytics.RecordEvent("Purchased_" + analyticPurchased);
 						SetRegularMessage(pair.Key);
@@ -1191,7 +1192,6 @@ public class MainMenuGUI : MonoBehaviour
 	/// </summary>
 	void SetRegularMessage(PlayerManager.PowerUp powerUp)
 	{
-		bool setKey = true;
 		switch (powerUp)
 		{
 		case PlayerManager.PowerUp.ShowTrajectory:
@@ -1220,14 +1220,8 @@ public class MainMenuGUI : MonoBehaviour
 			currentMessage = regularMessages[6];
 			break;
 		default:
-			setKey = false;
 			currentMessage = regularMessages[5];
 			break;
-		}
-		if (setKey)
-		{
-			// Runs after the switch for every listed power-up.
-			Director.player.powerUps[powerUp]++;
 		}
 	}
 
@@ -1332,6 +1326,11 @@ public class MainMenuGUI : MonoBehaviour
 		{
 			screen = Screens.Credits;
 			Director.achievements.AwardAchievement("frocket_street_cred");
+			PlaySound("select");
+		}
+		if (GUI.Button(gameCenterRect, gameCenterButton, GUI.skin.label))
+		{
+			screen = Screens.Achievements;
 			PlaySound("select");
 		}
 		if (GUI.Button(settingsButtonRect, settingsButton, GUI.skin.label))

@@ -227,6 +227,7 @@ public class PlayerManager {
 		} else {
 			levels[Director.currentLevel] = stars;
 			levelsCompletedUnique++;
+			Director.achievements.CheckLevelsCompleteUnique(levelsCompletedUnique);
 			Director.analytics.RecordEvent("1st Completion "+levelName+" Attempts", "Attempts", GetLevelAttempts(levelName));
 			Director.analytics.RecordEvent("1st Completion "+levelName);
 		}

@@ -77,13 +77,14 @@ public class Trigger : MonoBehaviour {
 
 	void OnTriggerStay(Collider other) {
 		if (other.tag != "Player") return;
-				
+		
+		if (triggeredBy == TriggerType.Button && Input.GetKeyUp(inputKeyName)) Activate();
 	}
 	
 	void OnTriggerExit(Collider other) {
 		if (other.tag != "Player") return;
 		
-		// Button triggers are deactivated on exit as well, though nothing here activates them.
+		// Button triggers are deactivated on exit as well.
 		if (triggeredBy == TriggerType.Stay || triggeredBy == TriggerType.Button) {
 			Deactivate();
 		}
@@ -116,7 +117,7 @@ public class Trigger : MonoBehaviour {
 	}
 	
 	public void Deactivate() {
-
+		enabled = false;
 	}
 	
 	/// <summary>
@@ -227,6 +228,7 @@ public class Trigger : MonoBehaviour {
 				}
 				break;
 			case "Resume Animation":
+				ResumeAnimation();
 				break;	
 		}
 		

@@ -44,6 +44,11 @@ namespace UnityEngine {
 		/// <summary>What the last frame's OnGUI calls drew.</summary>
 		public static List<GUI.Drawn> Drawn { get { return GUI.lastFrame; } }
 
+		/// <summary>An object by name, an active one first, else an inactive one.</summary>
+		public static GameObject Find(string name) {
+			return objects.Find(g => g.name == name && g.activeInHierarchy) ?? objects.Find(g => g.name == name);
+		}
+
 		public static void Frames(int count) { for (int i = 0; i < count; i++) Frame(); }
 
 		public static void Frame() {

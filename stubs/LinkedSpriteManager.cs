@@ -1,0 +1,264 @@
+// Stands in for LinkedSpriteManager, Sprite and UVAnimation of the SpriteManager script (the
+// sprite-sheet manager from the Unify community wiki), an outside package that is not in the
+// repository. This is a replacement written for this project: it computes UV coordinates from
+// pixel cells of its material's texture and steps each sprite's animation frames at the
+// animation's fps; the sprites' mesh is not built or drawn.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+
+/// <summary>
+/// Placed in a scene with a renderer whose material holds the sprite sheet. Pixel coordinates
+/// count x from the texture's left edge and y from its top edge; UV coordinates count from the
+/// bottom-left corner. Without a renderer, material or texture, the sheet is taken as 1 by 1, so
+/// UV coordinates come out in pixels.
+/// </summary>
+public class LinkedSpriteManager : MonoBehaviour {
+	
+	private List<Sprite> spriteList = new List<Sprite>();
+	private List<Sprite> playingAnimations = new List<Sprite>();
+	
+	/// <summary>
+	/// The sprites added and not yet removed, in the order they were added.
+	/// </summary>
+	public ReadOnlyCollection<Sprite> sprites { get { return spriteList.AsReadOnly(); } }
+	
+	/// <summary>
+	/// The UV coordinate of a pixel of the sheet, y counted from the top.
+	/// </summary>
+	public Vector2 PixelCoordToUVCoord(int x, int y) {
+		Vector2 size = TextureSize();
+		return new Vector2(((float)x) / size.x, 1f - ((float)y) / size.y);
+	}
+	
+	/// <summary>
+	/// The UV size of an area of the sheet given in pixels.
+	/// </summary>
+	public Vector2 PixelSpaceToUVSpace(int x, int y) {
+		Vector2 size = TextureSize();
+		return new Vector2(((float)x) / size.x, ((float)y) / size.y);
+	}
+	
+	/// <summary>
+	/// Adds a sprite of width by height world units linked to client, showing the pixelWidth by
+	/// pixelHeight cell whose left edge is leftPixelX and whose bottom edge is bottomPixelY.
+	/// </summary>
+	public Sprite AddSprite(GameObject client, float width, float height, int leftPixelX, int bottomPixelY, int pixelWidth, int pixelHeight, bool billboarded) {
+		Vector2 lowerLeftUV = PixelCoordToUVCoord(leftPixelX, bottomPixelY);
+		Vector2 uvDimensions = PixelSpaceToUVSpace(pixelWidth, pixelHeight);
+		
+		Sprite sprite = new Sprite(this, client, width, height, lowerLeftUV, uvDimensions, billboarded);
+		spriteList.Add(sprite);
+		return sprite;
+	}
+	
+	/// <summary>
+	/// Removes the sprite and stops its animation; null is ignored.
+	/// </summary>
+	public void RemoveSprite(Sprite sprite) {
+		if(sprite == null) {
+			return;
+		}
+		
+		StopAnimation(sprite);
+		spriteList.Remove(sprite);
+		sprite.manager = null;
+	}
+	
+	internal void AnimateSprite(Sprite sprite) {
+		if(!playingAnimations.Contains(sprite)) {
+			playingAnimations.Add(sprite);
+		}
+	}
+	
+	internal void StopAnimation(Sprite sprite) {
+		playingAnimations.Remove(sprite);
+	}
+	
+	void Update() {
+		float elapsed = Time.deltaTime;
+		
+		// Backwards, so a finished animation can be taken out while stepping.
+		for(int i = playingAnimations.Count-1; i >= 0; i--) {
+			if(!playingAnimations[i].StepAnim(elapsed)) {
+				playingAnimations.RemoveAt(i);
+			}
+		}
+	}
+	
+	private Vector2 TextureSize() {
+		Renderer r = renderer;
+		if(r != null && r.material != null) {
+			Texture texture = r.material.mainTexture;
+			if(texture != null && texture.width > 0 && texture.height > 0) {
+				return new Vector2((float)texture.width, (float)texture.height);
+			}
+		}
+		return new Vector2(1f, 1f);
+	}
+}
+
+/// <summary>
+/// One sprite of a LinkedSpriteManager: a cell of the sheet shown on a quad that follows its
+/// client object. lowerLeftUV is the cell shown now, and moves as the playing animation steps.
+/// </summary>
+public class Sprite {
+	
+	internal LinkedSpriteManager manager;
+	
+	private List<UVAnimation> animations = new List<UVAnimation>();
+	private UVAnimation curAnim;
+	private float timeBetweenAnimFrames;
+	private float timeSinceLastFrame;
+	
+	public GameObject client { get; private set; }
+	public float width { get; private set; }
+	public float height { get; private set; }
+	public bool billboarded { get; private set; }
+	
+	/// <summary>
+	/// The UV coordinate of the lower-left corner of the cell shown now.
+	/// </summary>
+	public Vector2 lowerLeftUV { get; private set; }
+	
+	/// <summary>
+	/// The UV size of the cell.
+	/// </summary>
+	public Vector2 uvDimensions { get; private set; }
+	
+	internal Sprite(LinkedSpriteManager manager, GameObject client, float width, float height, Vector2 lowerLeftUV, Vector2 uvDimensions, bool billboarded) {
+		this.manager = manager;
+		this.client = client;
+		this.width = width;
+		this.height = height;
+		this.lowerLeftUV = lowerLeftUV;
+		this.uvDimensions = uvDimensions;
+		this.billboarded = billboarded;
+	}
+	
+	public void AddAnimation(UVAnimation anim) {
+		animations.Add(anim);
+	}
+	
+	/// <summary>
+	/// Starts the animation from its first frame, shown at once; the manager's Update steps it
+	/// from then on.
+	/// </summary>
+	public void PlayAnim(UVAnimation anim) {
+		if(manager != null) {
+			manager.StopAnimation(this);
+		}
+		
+		curAnim = anim;
+		curAnim.Reset();
+		
+		// A framerate of 0 would divide by zero.
+		anim.framerate = Math.Max(0.0001f, anim.framerate);
+		timeBetweenAnimFrames = 1f/anim.framerate;
+		timeSinceLastFrame = timeBetweenAnimFrames;
+		
+		if(StepAnim(0f) && manager != null) {
+			manager.AnimateSprite(this);
+		}
+	}
+	
+	/// <summary>
+	/// Advances the current animation by the frames that fit in the time passed; false once it
+	/// has played all its cycles.
+	/// </summary>
+	internal bool StepAnim(float time) {
+		if(curAnim == null) {
+			return false;
+		}
+		
+		timeSinceLastFrame += time;
+		// The small margin keeps float rounding from holding a frame back one step (five steps of
+		// 0.02 seconds sum to a little under 0.1).
+		int framesToAdvance = (int)(timeSinceLastFrame/timeBetweenAnimFrames + 0.0001f);
+		
+		for(int i = 0; i < framesToAdvance; i++) {
+			Vector2 uv = lowerLeftUV;
+			if(!curAnim.GetNextFrame(ref uv)) {
+				return false;
+			}
+			lowerLeftUV = uv;
+		}
+		
+		timeSinceLastFrame -= framesToAdvance*timeBetweenAnimFrames;
+		return true;
+	}
+}
+
+/// <summary>
+/// A sprite animation: the UV coordinates of its frames' lower-left corners and its framerate.
+/// </summary>
+public class UVAnimation {
+	
+	/// <summary>
+	/// How many more times the animation plays after the first; -1 loops forever.
+	/// </summary>
+	public int loopCycles = 0;
+	
+	/// <summary>
+	/// Frames per second.
+	/// </summary>
+	public float framerate;
+	
+	private Vector2[] frames = new Vector2[0];
+	private int curFrame = -1;
+	private int numLoops = 0;
+	
+	/// <summary>
+	/// Builds totalCells frames from a grid of cells read left to right, then row by row
+	/// downwards; start is the lower-left corner of the top-left cell and cellSize the UV size of
+	/// a cell.
+	/// </summary>
+	public Vector2[] BuildUVAnim(Vector2 start, Vector2 cellSize, int cols, int rows, int totalCells, float fps) {
+		int cellCount = 0;
+		
+		frames = new Vector2[Math.Max(0, totalCells)];
+		framerate = fps;
+		
+		for(int row = 0; row < rows; row++) {
+			for(int col = 0; col < cols && cellCount < frames.Length; col++) {
+				frames[cellCount] = new Vector2(start.x + cellSize.x*((float)col), start.y - cellSize.y*((float)row));
+				cellCount++;
+			}
+		}
+		
+		// More cells asked for than the grid holds: the frames stop at the grid's last cell.
+		if(cellCount < frames.Length) {
+			Array.Resize(ref frames, cellCount);
+		}
+		
+		return frames;
+	}
+	
+	internal void Reset() {
+		curFrame = -1;
+		numLoops = 0;
+	}
+	
+	/// <summary>
+	/// Moves to the next frame, wrapping while cycles remain; false when the animation is over.
+	/// </summary>
+	internal bool GetNextFrame(ref Vector2 uv) {
+		if(frames.Length < 1) {
+			return false;
+		}
+		
+		if(curFrame+1 >= frames.Length) {
+			if(loopCycles != -1 && numLoops+1 > loopCycles) {
+				return false;
+			}
+			numLoops++;
+			curFrame = 0;
+		} else {
+			curFrame++;
+		}
+		
+		uv = frames[curFrame];
+		return true;
+	}
+}
