@@ -190,7 +190,9 @@ public static class Scenes {
 		
 		GameObject level = Make("Level", null, 0, 0);
 		Barrel(level.transform, "Barrel 1", 0);
-		Barrel(level.transform, "Barrel 2", 10).rotating = true;
+		Barrel turning = Barrel(level.transform, "Barrel 2", 10);
+		turning.rotating = true;
+		turning.rotationSpeed = 30f;
 		Barrel moving = Barrel(level.transform, "Barrel 3", 20);
 		AnimationClip travel = Clip("Barrel Move", 4f);
 		travel.wrapMode = WrapMode.Loop;
