@@ -203,8 +203,8 @@ public static class Scenes {
 		GameObject wall = Make("Exploding Wall", level.transform, 10, 10);
 		Box<BoxCollider>(wall, 2, true);
 		wall.AddComponent<ExplodingWall>().smoke = Make("Wall Smoke", wall.transform, 10, 10).AddComponent<ParticleSystem>();
-		GameObject kill = Make("Kill Volume", level.transform, 15, -20);
-		kill.AddComponent<BoxCollider>().size = new Vector3(200, 2, 10);
+		GameObject kill = Make("Kill Volume", level.transform, 15, -25);
+		kill.AddComponent<BoxCollider>().size = new Vector3(200, 10, 10);
 		kill.AddComponent<KillVolume>();
 		
 		GameObject pickups = Make("Pickups", null, 0, 0);

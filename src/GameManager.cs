@@ -81,6 +81,7 @@ public class GameManager {
 		powerUpsUsed = 0;
 		fireflyCount = 0;
 		isHighScore = false;
+		state = States.Playing;
 		missedStars = new int[]{1, 1, 1};
 		
 		// Follow Camera

@@ -109,6 +109,7 @@ namespace UnityEngine {
 		public bool useGravity = true;
 		public bool isKinematic;
 		public float mass = 1f;
+		internal Vector3 moved;
 	}
 
 	public static class Physics {
@@ -120,11 +121,15 @@ namespace UnityEngine {
 		}
 		internal static List<Collider> Solid() { return Live().FindAll(c => !c.isTrigger); }
 
+		// Bodies move, then triggers are found; a body's box reaches back over its own move, so a
+		// fast body does not pass through a thin trigger between two steps.
 		internal static void Step(float dt) {
 			foreach (Rigidbody r in Engine.Live<Rigidbody>()) {
+				r.moved = Vector3.zero;
 				if (r.isKinematic) continue;
 				if (r.useGravity) r.velocity += gravity * dt;
-				r.transform.position += r.velocity * dt;
+				r.moved = r.velocity * dt;
+				r.transform.position += r.moved;
 			}
 
 			List<Collider> all = Live();
@@ -135,7 +140,7 @@ namespace UnityEngine {
 					if (!a.isTrigger && !b.isTrigger) continue;
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if ((ra == null && rb == null) || ra == rb || a.gameObject == b.gameObject) continue;
-					if (a.bounds.Intersects(b.bounds)) now.Add(new KeyValuePair<Collider, Collider>(a, b));
+					if (Swept(a).Intersects(Swept(b))) now.Add(new KeyValuePair<Collider, Collider>(a, b));
 				}
 			}
 			foreach (KeyValuePair<Collider, Collider> p in now) {
@@ -147,6 +152,13 @@ namespace UnityEngine {
 				Tell(p, "OnTriggerExit");
 			}
 			pairs = now;
+		}
+
+		static Bounds Swept(Collider c) {
+			Bounds b = c.bounds;
+			Rigidbody r = c.attachedRigidbody;
+			if (r != null) { b.Encapsulate(b.min - r.moved); b.Encapsulate(b.max - r.moved); }
+			return b;
 		}
 
 		static void Tell(KeyValuePair<Collider, Collider> p, string message) {
