@@ -43,6 +43,11 @@ namespace UnityEngine {
 		public static void Touch(float x, float y) { Input.pendingTouches.Add(new Touch { position = new Vector2(x, y), phase = TouchPhase.Began }); }
 		/// <summary>What the last frame's OnGUI calls drew.</summary>
 		public static List<GUI.Drawn> Drawn { get { return GUI.lastFrame; } }
+		/// <summary>Draws the gizmos once, as the editor's scene view would: OnDrawGizmos to every live behaviour, recorded in Gizmos.drawn.</summary>
+		public static void DrawGizmos() {
+			Gizmos.drawn.Clear();
+			foreach (MonoBehaviour b in Live()) Call(b, "OnDrawGizmos", null);
+		}
 
 		/// <summary>An object by name, an active one first, else an inactive one.</summary>
 		public static GameObject Find(string name) {
@@ -88,7 +93,7 @@ namespace UnityEngine {
 			GUI.EndFrame();
 			for (int n = 0; pendingLoad != null && n < 8; n++) DoLoad();
 			foreach (Coroutine c in coroutines.ToArray()) {
-				if (c.waitingOn is WaitForEndOfFrame && c.lastStep != Time.frame) Step(c);
+				if (c.waitingOn is WaitForEndOfFrame) Step(c);
 			}
 			foreach (KeyValuePair<Object, float> d in destroys.ToArray()) {
 				if (d.Value > Time.time) continue;
