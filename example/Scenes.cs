@@ -128,7 +128,7 @@ public static class Scenes {
 		GameObject director = Make("Director", null, 0, 0);
 		director.AddComponent<Director>();
 		World(director, "Swamp", swampLevels, 0, true);
-		World(director, "Desert", desertLevels, 10, false);
+		World(director, "Desert", desertLevels, 4, false);
 		Make("Kongregate", director.transform, 0, 0).AddComponent<Kongregate>();
 		
 		Audio(new string[] { "select", "back" }, false);
@@ -160,7 +160,7 @@ public static class Scenes {
 	}
 	
 	/// <summary>
-	/// One layout for every level: barrels along y = 0 (a fixed one, a rotating one, a moving one),
+	/// One layout for every level: the player above the first barrel, barrels along y = 0 (a fixed one, a rotating one, a moving one),
 	/// stars, a cupcake and the hidden secret on the path, a star above it that fades, an
 	/// exploding wall above that, the end goal, and a kill volume below.
 	/// </summary>
@@ -168,7 +168,8 @@ public static class Scenes {
 		Audio(soundNames, true);
 		Make("Audio Listener", null, 0, 0);
 		
-		Transform player = Player(0, 0);
+		// The player waits above the first barrel and falls into it once the pan lets it go.
+		Transform player = Player(0, 3);
 		Camera camera = MainCamera(player);
 		camera.gameObject.AddComponent<Vignetting>();
 		Follow follow = camera.GetComponent<Follow>();

@@ -52,12 +52,13 @@ public abstract class GameTest : IDisposable {
 	
 	protected string Log { get { return log.ToString(); } }
 	
-	/// <summary>From the title screen into the first level, the intro pan waited out.</summary>
+	/// <summary>From the title screen into the first level, the intro pan waited out and the player
+	/// fallen into the first barrel.</summary>
 	protected void PlayFirstLevel() {
 		Click("playButton");
 		Click("icon");
 		Click("levelOrb");
-		Do("frames 100");
+		Do("frames 120");
 	}
 	
 	/// <summary>Shoots, then waits until the next barrel or the end goal has caught the player.</summary>

@@ -15,7 +15,7 @@ public class LevelTests : GameTest {
 		Do("frames 2");
 		Assert.True(Shows("skipIntro"));
 		Assert.True(Director.game.player.rigidbody.isKinematic);
-		Do("frames 100");
+		Do("frames 120");
 		Assert.True(Director.game.pan.finishedPanning);
 		Assert.True(Player.inBarrel && Player.canShoot);
 		Assert.True(Shows("pauseBackground") && Shows("powerBackground") && Shows("1 - 1"));
@@ -47,7 +47,7 @@ public class LevelTests : GameTest {
 		Do("frames 5");
 		Click("skipIntro");
 		Assert.True(Director.game.pan.finishedPanning);
-		Do("key space", "frames 20");
+		Do("frames 20", "key space", "frames 20");
 		Assert.Equal("Barrel 2", Player.lastBarrel.name);
 	}
 	
@@ -67,8 +67,9 @@ public class LevelTests : GameTest {
 		Assert.Contains("Lost on level 1-1_intro from object Kill Volume", Log);
 		
 		Click("replayIcon");
-		Assert.Equal(Vector3.zero, Where("Player"));
+		Assert.InRange(Where("Player").y, 2f, 3f);
 		Assert.True(Shows("pauseBackground"));
+		Do("frames 20");
 		Shoot();
 		Assert.Equal("Barrel 2", Player.lastBarrel.name);
 	}
@@ -107,7 +108,7 @@ public class LevelTests : GameTest {
 		Assert.Equal("{\"Swamp\":2,\"Desert\":0}", PlayerPrefs.GetString("Worlds"));
 		
 		Click("resumeIcon");
-		Do("frames 100");
+		Do("frames 120");
 		Assert.Equal("1-2", Application.loadedLevelName);
 		Assert.True(Shows("1 - 2"));
 		Shoot();
