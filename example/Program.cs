@@ -62,7 +62,7 @@ public static class Host {
 				Console.WriteLine("No object \"" + words[1] + "\"");
 				return true;
 			}
-			Engine.SendMessage(target, words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)).Trim('"') : null);
+			Engine.SendMessage(target, words[2], words.Length > 3 ? Argument(string.Join(" ", words.Skip(3)).Trim('"')) : null);
 			break;
 		case "where":
 			GameObject go = Engine.Find(rest);
@@ -78,6 +78,15 @@ public static class Host {
 			break;
 		}
 		return true;
+	}
+	
+	// A message's argument: true or false, a whole number, else the text.
+	static object Argument(string text) {
+		bool b;
+		int i;
+		if (bool.TryParse(text, out b)) return b;
+		if (int.TryParse(text, out i)) return i;
+		return text;
 	}
 	
 	public static void Main(string[] args) {

@@ -114,5 +114,7 @@ public class MenuTests : GameTest {
 		Assert.Contains("Analytics: First time player", Log);
 		Click("storeButton");
 		Assert.Contains("Analytics: Opened the store", Log);
+		Do("send Director OnApplicationPause true");
+		Assert.Contains("Analytics: Game Suspended", Log);
 	}
 }
