@@ -59,7 +59,7 @@ public class MakeCharacterBounce : MonoBehaviour
             moveDirection = new Vector3(x, bounce, z);
         }
 
-        moveDirection.y -= Physics.gravity.y * Time.deltaTime;
+        moveDirection.y += Physics.gravity.y * Time.deltaTime;
         c.Move(moveDirection * Time.deltaTime);
     }
 }

@@ -184,9 +184,8 @@ namespace UnityEngine {
 		}
 
 		static void Send(string method) {
-			foreach (MonoBehaviour b in Live()) {
-				if (b.started && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Call(b, method, null);
-			}
+			// One switched off or deactivated earlier in the same pass is skipped.
+			foreach (MonoBehaviour b in Live()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, method, null);
 		}
 
 		/// <summary>The host's way to send a message that the engine or the page would send.</summary>
