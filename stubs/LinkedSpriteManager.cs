@@ -41,14 +41,11 @@ public class LinkedSpriteManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Adds a sprite of width by height world units linked to client, showing the pixelWidth by
-	/// pixelHeight cell whose left edge is leftPixelX and whose bottom edge is bottomPixelY.
+	/// Adds a sprite linked to client, showing the cell whose left edge is leftPixelX and whose
+	/// bottom edge is bottomPixelY; its quad (width, height, billboarded) is not built.
 	/// </summary>
 	public Sprite AddSprite(GameObject client, float width, float height, int leftPixelX, int bottomPixelY, int pixelWidth, int pixelHeight, bool billboarded) {
-		Vector2 lowerLeftUV = PixelCoordToUVCoord(leftPixelX, bottomPixelY);
-		Vector2 uvDimensions = PixelSpaceToUVSpace(pixelWidth, pixelHeight);
-		
-		Sprite sprite = new Sprite(this, client, width, height, lowerLeftUV, uvDimensions, billboarded);
+		Sprite sprite = new Sprite(this, PixelCoordToUVCoord(leftPixelX, bottomPixelY));
 		spriteList.Add(sprite);
 		return sprite;
 	}
@@ -112,29 +109,14 @@ public class Sprite {
 	private float timeBetweenAnimFrames;
 	private float timeSinceLastFrame;
 	
-	public GameObject client { get; private set; }
-	public float width { get; private set; }
-	public float height { get; private set; }
-	public bool billboarded { get; private set; }
-	
 	/// <summary>
 	/// The UV coordinate of the lower-left corner of the cell shown now.
 	/// </summary>
 	public Vector2 lowerLeftUV { get; private set; }
 	
-	/// <summary>
-	/// The UV size of the cell.
-	/// </summary>
-	public Vector2 uvDimensions { get; private set; }
-	
-	internal Sprite(LinkedSpriteManager manager, GameObject client, float width, float height, Vector2 lowerLeftUV, Vector2 uvDimensions, bool billboarded) {
+	internal Sprite(LinkedSpriteManager manager, Vector2 lowerLeftUV) {
 		this.manager = manager;
-		this.client = client;
-		this.width = width;
-		this.height = height;
 		this.lowerLeftUV = lowerLeftUV;
-		this.uvDimensions = uvDimensions;
-		this.billboarded = billboarded;
 	}
 	
 	public void AddAnimation(UVAnimation anim) {
