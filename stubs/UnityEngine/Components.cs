@@ -47,7 +47,6 @@ namespace UnityEngine {
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return time / clip.length; } set { time = value * clip.length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable {
@@ -84,7 +83,6 @@ namespace UnityEngine {
 			return true;
 		}
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
 
 		Dictionary<AnimationState, float> last = new Dictionary<AnimationState, float>();
 
@@ -124,8 +122,6 @@ namespace UnityEngine {
 	}
 
 	public class Light : Behaviour {
-		public Color color = Color.white;
-		public float intensity = 1f;
 	}
 
 	public class Texture : Object {
@@ -145,7 +141,6 @@ namespace UnityEngine {
 		public Color color = Color.white;
 		public Texture mainTexture;
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		public Material(Material source) { objectName = source.name; color = source.color; mainTexture = source.mainTexture; }
 		public Material(string name) { objectName = name; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
 		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
@@ -156,7 +151,6 @@ namespace UnityEngine {
 		public bool enabled = true;
 		Material[] mats = new Material[] { new Material("Default-Diffuse") };
 		public Material material { get { return mats[0]; } set { mats[0] = value; } }
-		public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
 		public Material[] materials { get { return mats; } set { mats = value; } }
 	}
 
@@ -166,7 +160,6 @@ namespace UnityEngine {
 	public class Camera : Behaviour {
 		public int cullingMask = -1;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public static Camera main {
 			get {
 				GameObject go = GameObject.FindGameObjectWithTag("MainCamera");

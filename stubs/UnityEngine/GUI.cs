@@ -5,32 +5,19 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-	public class GUIContent {
-		public string text;
-		public Texture image;
-		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
-	}
-
 	public class GUIStyleState {
 		public Color textColor = Color.white;
-		public Texture2D background;
 	}
 
 	public class GUIStyle {
 		public GUIStyleState normal = new GUIStyleState();
 		public Font font;
-		public int fontSize;
 	}
 
 	public class GUISkin {
 		public Font font;
 		public GUIStyle label = new GUIStyle();
-		public GUIStyle button = new GUIStyle();
-		public GUIStyle box = new GUIStyle();
 	}
-
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
 	public class GUI {
 		/// <summary>One recorded draw: its kind (Button, Label, Texture, Layout), content and screen rect.</summary>
@@ -52,8 +39,6 @@ namespace UnityEngine {
 
 		public static GUISkin skin = new GUISkin();
 		public static bool enabled = true;
-		public static Color color = Color.white;
-		public static int depth;
 
 		internal static void BeginFrame() {
 			click = pendingClick;
@@ -73,14 +58,11 @@ namespace UnityEngine {
 			frame.Add(new Drawn { kind = kind, content = content, rect = kind == "Layout" ? r : Place(r), enabled = enabled });
 		}
 		internal static string Name(Texture t) { return t == null ? "" : t.name; }
-		static string Name(GUIContent c) { return c.image != null ? c.image.name : c.text; }
 
 		public static bool Button(Rect position, string text) { return Clicked("Button", text, position); }
 		public static bool Button(Rect position, Texture image) { return Clicked("Button", Name(image), position); }
-		public static bool Button(Rect position, GUIContent content) { return Clicked("Button", Name(content), position); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, image); }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Button(position, content); }
 
 		// The first enabled button drawn under the click takes it.
 		static bool Clicked(string kind, string content, Rect position) {
@@ -93,12 +75,9 @@ namespace UnityEngine {
 
 		public static void Label(Rect position, string text) { Record("Label", text, position); }
 		public static void Label(Rect position, Texture image) { Record("Label", Name(image), position); }
-		public static void Label(Rect position, GUIContent content) { Record("Label", Name(content), position); }
 		public static void Label(Rect position, string text, GUIStyle style) { Label(position, text); }
 		public static void Label(Rect position, Texture image, GUIStyle style) { Label(position, image); }
 		public static void DrawTexture(Rect position, Texture image) { Record("Texture", Name(image), position); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { DrawTexture(position, image); }
 
 		public static void BeginGroup(Rect position) { offsets.Add(new Vector2(position.x, position.y)); }
 		public static void EndGroup() { offsets.RemoveAt(offsets.Count - 1); }

@@ -56,13 +56,6 @@ namespace UnityEngine {
 		protected override Vector3 LocalSize { get { return size; } }
 	}
 
-	public class SphereCollider : Collider {
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-		protected override Vector3 LocalCenter { get { return center; } }
-		protected override Vector3 LocalSize { get { return Vector3.one * radius * 2; } }
-	}
-
 	public class CharacterController : Collider {
 		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f;
@@ -108,7 +101,6 @@ namespace UnityEngine {
 		public Vector3 velocity = Vector3.zero;
 		public bool useGravity = true;
 		public bool isKinematic;
-		public float mass = 1f;
 		internal Vector3 moved;
 	}
 
