@@ -46,6 +46,7 @@ namespace UnityEngine {
 		public float time;
 		public bool enabled;
 		public WrapMode wrapMode;
+		internal float firedTo = -1f;
 		public float length { get { return clip.length; } }
 	}
 
@@ -79,12 +80,10 @@ namespace UnityEngine {
 			foreach (AnimationState s in states) if (s != state) s.enabled = false;
 			state.enabled = true;
 			state.time = 0f;
-			last[state] = -1f;
+			state.firedTo = -1f;
 			return true;
 		}
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } }
-
-		Dictionary<AnimationState, float> last = new Dictionary<AnimationState, float>();
 
 		internal void Begin() {
 			if (begun) return;
@@ -97,17 +96,21 @@ namespace UnityEngine {
 		internal void Advance(float dt) {
 			foreach (AnimationState s in states.ToArray()) {
 				if (!s.enabled) continue;
-				float from = last.ContainsKey(s) ? last[s] : s.time;
 				s.time += dt * s.speed;
-				foreach (AnimationEvent e in s.clip.events.ToArray()) {
-					if (e.time > from && e.time <= s.time && s.enabled && !destroyed) Engine.SendMessage(gameObject, e.functionName, null);
-				}
+				Fire(s, s.firedTo);
 				bool loops = (s.wrapMode == WrapMode.Loop || (s.wrapMode == WrapMode.Default && wrapMode == WrapMode.Loop));
 				if (s.time >= s.clip.length && s.clip.length > 0) {
-					if (loops) { s.time -= s.clip.length; last[s] = -1f; foreach (AnimationEvent e in s.clip.events) if (e.time <= s.time) Engine.SendMessage(gameObject, e.functionName, null); }
+					if (loops) { s.time -= s.clip.length; Fire(s, -1f); }
 					else if (s.wrapMode != WrapMode.ClampForever) { s.enabled = false; s.time = 0f; }
 				}
-				last[s] = s.time;
+				s.firedTo = s.time;
+			}
+		}
+
+		// Sends each event of the state's clip whose time lies after from and up to the state's time.
+		void Fire(AnimationState s, float from) {
+			foreach (AnimationEvent e in s.clip.events.ToArray()) {
+				if (e.time > from && e.time <= s.time && s.enabled && !destroyed) Engine.SendMessage(gameObject, e.functionName, null);
 			}
 		}
 	}

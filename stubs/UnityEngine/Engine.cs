@@ -315,11 +315,10 @@ namespace UnityEngine {
 			copy.activeSelfValue = source.activeSelfValue;
 			Transform t = copy.transform;
 			map[source.transform] = t;
-			if (parent != null) { t.parent = parent; }
-			t.localPosition = source.transform.localPosition;
-			t.localRotation = source.transform.localRotation;
+			if (parent != null) t.parent = parent;
+			t.localPosition = parent == null ? source.transform.position : source.transform.localPosition;
+			t.localRotation = parent == null ? source.transform.rotation : source.transform.localRotation;
 			t.localScale = source.transform.localScale;
-			if (parent == null) { t.localPosition = source.transform.position; t.localRotation = source.transform.rotation; }
 			foreach (Component c in source.components) {
 				if (c is Transform || c.destroyed) continue;
 				map[c] = copy.AddComponent(c.GetType());
