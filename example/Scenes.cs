@@ -205,7 +205,7 @@ public static class Scenes {
 		Box<BoxCollider>(wall, 2, true);
 		wall.AddComponent<ExplodingWall>().smoke = Make("Wall Smoke", wall.transform, 10, 10).AddComponent<ParticleSystem>();
 		GameObject kill = Make("Kill Volume", level.transform, 15, -25);
-		kill.AddComponent<BoxCollider>().size = new Vector3(200, 10, 10);
+		kill.AddComponent<BoxCollider>().size = new Vector3(10000, 10, 10);
 		kill.AddComponent<KillVolume>();
 		
 		GameObject pickups = Make("Pickups", null, 0, 0);
@@ -294,9 +294,11 @@ public static class Scenes {
 		star.fireflyPrefab = Firefly(go.transform);
 	}
 	
-	// The firefly that a pickup sets free: it plays one of its clips and is gone after a while.
-	static GameObject Firefly(Transform parent) {
-		GameObject go = Make("Firefly", parent, parent.position.x, parent.position.y);
+	// The firefly that a pickup sets free: it plays one of its clips and is gone after a while. A
+	// prefab is not part of the scene: it stays inactive, outside the pickups.
+	static GameObject Firefly(Transform pickup) {
+		GameObject go = Make("Firefly", null, pickup.position.x, pickup.position.y);
+		go.active = false;
 		Clips(go, Clip("FireFly", 1f), Clip("FireFly2", 1f), Clip("FireFly3", 1f));
 		go.AddComponent<FireFlyAnimHandler>();
 		go.AddComponent<DestroyAfterDuration>().duration = 2f;

@@ -29,7 +29,6 @@ public class Barrel : MonoBehaviour {
 	public Barrel cloneBarrel;
 	
 	private Player player;
-	private bool isClone = false;
 	
 	void Awake() {
 		if (!collider.isTrigger) collider.isTrigger = true;
@@ -42,12 +41,13 @@ public class Barrel : MonoBehaviour {
 		Player entered = Utilities.GetComponent<Player>(other);
 		if (entered == null) return;
 		
-		// The intact copy is made before the player can leave; a copy never copies itself.
-		if (cloneBarrel == null && !isClone) {
+		// The intact copy is made before the player can leave.
+		if (cloneBarrel == null) {
 			GameObject copy = Instantiate(gameObject, myTransform.position, myTransform.rotation) as GameObject;
 			copy.SetActiveRecursively(false);
+			// In the level, so that a replay clears it with the rest.
+			copy.transform.parent = myTransform.parent;
 			cloneBarrel = Utilities.GetComponent<Barrel>(copy.transform);
-			cloneBarrel.isClone = true;
 		}
 		
 		player = entered;

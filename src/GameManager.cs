@@ -109,6 +109,7 @@ public class GameManager {
 		displayedPowers.Add("Second Life", false);
 		displayedPowers.Add("Slow Time", false);
 		
+		Utilities.modTimeScale = 0f;
 		Utilities.Pause(false);
 		levelStarted = true;
 		startTime = Time.time;

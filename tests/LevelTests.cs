@@ -69,9 +69,13 @@ public class LevelTests : GameTest {
 		Click("replayIcon");
 		Assert.InRange(Where("Player").y, 2f, 3f);
 		Assert.True(Shows("pauseBackground"));
-		Do("frames 20");
+		// The pickups that the replay swaps in still set their fireflies free seconds later.
+		Do("frames 90");
 		Shoot();
-		Assert.Equal("Barrel 2", Player.lastBarrel.name);
+		Shoot();
+		Assert.Equal("Barrel 3", Player.lastBarrel.name);
+		Assert.True(Director.game.HasStar(1));
+		Assert.Equal(40, Director.game.coinsCollected);
 	}
 	
 	[Fact]
@@ -131,13 +135,13 @@ public class LevelTests : GameTest {
 	
 	[Fact]
 	public void SecondLifePutsThePlayerBackInACopyOfTheLastBarrel() {
-		PlayerPrefs.SetInt("PowerUp.SecondLife", 1);
+		PlayerPrefs.SetInt("PowerUp.SecondLife", 2);
 		Restart();
 		PlayFirstLevel();
 		Shoot();
 		Click("powerBackground");
 		Click("secondLifeIcon");
-		Assert.Equal(0, PlayerPrefs.GetInt("PowerUp.SecondLife"));
+		Assert.Equal(1, PlayerPrefs.GetInt("PowerUp.SecondLife"));
 		Click("resumeIcon");
 		Do("frames 45");
 		Shoot();
@@ -147,6 +151,21 @@ public class LevelTests : GameTest {
 		Assert.Equal("Barrel 2(Clone)", Player.lastBarrel.name);
 		Assert.Equal(new Vector3(10, 0, 0), Where("Player"));
 		Assert.False(Engine.Find("Barrel 2").activeInHierarchy);
+		
+		// The copy keeps a copy of its own for the next second life.
+		Click("powerBackground");
+		Click("secondLifeIcon");
+		Click("resumeIcon");
+		Do("frames 45");
+		Shoot();
+		Do("frames 440");
+		Assert.Equal(GameManager.States.Playing, Director.game.state);
+		Assert.Equal("Barrel 2(Clone)(Clone)", Player.lastBarrel.name);
+		Assert.Equal(new Vector3(10, 0, 0), Where("Player"));
+		// A replay clears the copies with the rest of the level.
+		Click("pauseBackground");
+		Click("replayIcon");
+		Assert.Null(Engine.Find("Barrel 2(Clone)"));
 	}
 	
 	[Fact]
@@ -184,9 +203,13 @@ public class LevelTests : GameTest {
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Shows("pauseBackground"));
 		
+		Shoot();
 		Click("pauseBackground");
 		Click("replayIcon");
 		Assert.Equal(1f, Time.timeScale);
+		Assert.InRange(Where("Player").y, 2f, 3f);
+		Assert.True(Engine.Find("Star 1").activeInHierarchy);
+		Assert.False(Director.game.HasStar(1));
 		Click("pauseBackground");
 		Click("levelSelectIcon");
 		Do("frames 3");
@@ -209,9 +232,25 @@ public class LevelTests : GameTest {
 		Click("resumeIcon");
 		Assert.Equal(0.5f, Time.timeScale);
 		Assert.True(Engine.Find("Lines").activeInHierarchy);
-		Do("frames 610");
+		Do("frames 700");
 		Assert.Equal(1f, Time.timeScale);
 		// Frozen stars do not fade.
 		Assert.True(Engine.Find("Star 3").activeInHierarchy);
+	}
+	
+	[Fact]
+	public void SlowTimeEndsWithItsLevel() {
+		PlayerPrefs.SetInt("PowerUp.Slow", 1);
+		Restart();
+		PlayFirstLevel();
+		Click("powerBackground");
+		Click("slowTimeIcon");
+		Click("resumeIcon");
+		Click("pauseBackground");
+		Click("levelSelectIcon");
+		Do("frames 3");
+		Click("levelOrb");
+		Do("frames 3");
+		Assert.Equal(1f, Time.timeScale);
 	}
 }
