@@ -53,7 +53,8 @@ public static class Host {
 			Engine.Frames(2);
 			break;
 		case "touch":
-			Engine.Touch(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+			Engine.Touch(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture),
+				words.Length > 3 ? float.Parse(words[3], CultureInfo.InvariantCulture) : 0f);
 			Engine.Frames(2);
 			break;
 		case "send":
@@ -74,7 +75,7 @@ public static class Host {
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("Commands: frames N, click NAME [K], click X Y, key NAME, touch X Y, send OBJECT METHOD [ARG], where NAME, screen, quit");
+			Console.WriteLine("Commands: frames N, click NAME [K], click X Y, key NAME, touch X Y [DX], send OBJECT METHOD [ARG], where NAME, screen, quit");
 			break;
 		}
 		return true;

@@ -368,6 +368,7 @@ public class MainMenuGUI : MonoBehaviour
 				if (w.title == Director.currentWorld.title)
 				{
 					current = w;
+					worldNumber = Director.worlds.IndexOf(w) + 1;
 				}
 			}
 			// The camera jumps straight to the target instead of moving there, so the level select
@@ -1328,7 +1329,7 @@ public class MainMenuGUI : MonoBehaviour
 			Director.achievements.AwardAchievement("frocket_street_cred");
 			PlaySound("select");
 		}
-		if (GUI.Button(gameCenterRect, gameCenterButton, GUI.skin.label))
+		if (Application.platform == RuntimePlatform.IPhonePlayer && GUI.Button(gameCenterRect, gameCenterButton, GUI.skin.label))
 		{
 			screen = Screens.Achievements;
 			PlaySound("select");

@@ -26,6 +26,10 @@ public class MenuTests : GameTest {
 		Assert.True(Shows("Back"));
 		Click("Back");
 		Assert.True(Shows("logo"));
+		
+		// Game Center is the iPad's; the web player shows the App Store instead.
+		Restart(RuntimePlatform.WindowsWebPlayer);
+		Assert.True(Shows("appStore") && !Shows("gameCenterButton"));
 	}
 	
 	[Fact]
@@ -49,6 +53,22 @@ public class MenuTests : GameTest {
 		Do("frames 2");
 		Assert.Equal("1-1_intro", Application.loadedLevelName);
 		Assert.Contains("Loaded Shell", Log);
+	}
+	
+	[Fact]
+	public void ADragScrollsToDesertWhoseLevelKeepsItsNumberAfterAReturn() {
+		PlayerPrefs.SetString("Levels", "{\"1-1_intro\":\"1,1,1\",\"1-2\":\"1,1,1\"}");
+		Restart();
+		Click("playButton");
+		Do("touch 800 400 -700");
+		Assert.InRange(Engine.Drawn.FindAll(d => d.content == "icon")[1].rect.x, 0f, 1024f - 484f);
+		Do("touch 300 300", "click icon 2", "click levelOrb", "frames 120");
+		Assert.True(Shows("2 - 1"));
+		Click("pauseBackground");
+		Click("levelSelectIcon");
+		Do("frames 3", "click levelOrb", "frames 120");
+		Assert.Equal("2-1", Application.loadedLevelName);
+		Assert.True(Shows("2 - 1"));
 	}
 	
 	[Fact]

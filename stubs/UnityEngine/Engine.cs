@@ -39,8 +39,11 @@ namespace UnityEngine {
 		public static void Click(float x, float y) { GUI.pendingClick = new Vector2(x, y); }
 		/// <summary>A key released during the next frame.</summary>
 		public static void Key(string name) { Input.pendingKeys.Add(name); }
-		/// <summary>A touch beginning during the next frame, at screen coordinates (origin bottom left).</summary>
-		public static void Touch(float x, float y) { Input.pendingTouches.Add(new Touch { position = new Vector2(x, y), phase = TouchPhase.Began }); }
+		/// <summary>A touch during the next frame, at screen coordinates (origin bottom left): beginning, or
+		/// moving dx pixels across.</summary>
+		public static void Touch(float x, float y, float dx = 0f) {
+			Input.pendingTouches.Add(new Touch { position = new Vector2(x, y), deltaPosition = new Vector2(dx, 0), phase = dx == 0f ? TouchPhase.Began : TouchPhase.Moved });
+		}
 		/// <summary>What the last frame's OnGUI calls drew.</summary>
 		public static List<GUI.Drawn> Drawn { get { return GUI.lastFrame; } }
 		/// <summary>Draws the gizmos once, as the editor's scene view would: OnDrawGizmos to every live behaviour, recorded in Gizmos.drawn.</summary>
