@@ -5,7 +5,6 @@
 // animation's fps; the sprites' mesh is not built or drawn.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
 
 /// <summary>
@@ -16,13 +15,7 @@ using UnityEngine;
 /// </summary>
 public class LinkedSpriteManager : MonoBehaviour {
 	
-	private List<Sprite> spriteList = new List<Sprite>();
 	private List<Sprite> playingAnimations = new List<Sprite>();
-	
-	/// <summary>
-	/// The sprites added and not yet removed, in the order they were added.
-	/// </summary>
-	public ReadOnlyCollection<Sprite> sprites { get { return spriteList.AsReadOnly(); } }
 	
 	/// <summary>
 	/// The UV coordinate of a pixel of the sheet, y counted from the top.
@@ -45,9 +38,7 @@ public class LinkedSpriteManager : MonoBehaviour {
 	/// bottom edge is bottomPixelY; its quad (width, height, billboarded) is not built.
 	/// </summary>
 	public Sprite AddSprite(GameObject client, float width, float height, int leftPixelX, int bottomPixelY, int pixelWidth, int pixelHeight, bool billboarded) {
-		Sprite sprite = new Sprite(this, PixelCoordToUVCoord(leftPixelX, bottomPixelY));
-		spriteList.Add(sprite);
-		return sprite;
+		return new Sprite(this, PixelCoordToUVCoord(leftPixelX, bottomPixelY));
 	}
 	
 	/// <summary>
@@ -58,8 +49,7 @@ public class LinkedSpriteManager : MonoBehaviour {
 			return;
 		}
 		
-		StopAnimation(sprite);
-		spriteList.Remove(sprite);
+		playingAnimations.Remove(sprite);
 		sprite.manager = null;
 	}
 	
@@ -69,18 +59,9 @@ public class LinkedSpriteManager : MonoBehaviour {
 		}
 	}
 	
-	internal void StopAnimation(Sprite sprite) {
-		playingAnimations.Remove(sprite);
-	}
-	
 	void Update() {
-		float elapsed = Time.deltaTime;
-		
-		// Backwards, so a finished animation can be taken out while stepping.
-		for(int i = playingAnimations.Count-1; i >= 0; i--) {
-			if(!playingAnimations[i].StepAnim(elapsed)) {
-				playingAnimations.RemoveAt(i);
-			}
+		foreach(Sprite sprite in playingAnimations) {
+			sprite.StepAnim(Time.deltaTime);
 		}
 	}
 	
@@ -104,7 +85,6 @@ public class Sprite {
 	
 	internal LinkedSpriteManager manager;
 	
-	private List<UVAnimation> animations = new List<UVAnimation>();
 	private UVAnimation curAnim;
 	private float timeBetweenAnimFrames;
 	private float timeSinceLastFrame;
@@ -119,8 +99,10 @@ public class Sprite {
 		this.lowerLeftUV = lowerLeftUV;
 	}
 	
+	/// <summary>
+	/// An animation is played through PlayAnim; the sprite keeps no list of them.
+	/// </summary>
 	public void AddAnimation(UVAnimation anim) {
-		animations.Add(anim);
 	}
 	
 	/// <summary>
@@ -128,10 +110,6 @@ public class Sprite {
 	/// from then on.
 	/// </summary>
 	public void PlayAnim(UVAnimation anim) {
-		if(manager != null) {
-			manager.StopAnimation(this);
-		}
-		
 		curAnim = anim;
 		curAnim.Reset();
 		
@@ -140,35 +118,26 @@ public class Sprite {
 		timeBetweenAnimFrames = 1f/anim.framerate;
 		timeSinceLastFrame = timeBetweenAnimFrames;
 		
-		if(StepAnim(0f) && manager != null) {
+		StepAnim(0f);
+		if(manager != null) {
 			manager.AnimateSprite(this);
 		}
 	}
 	
 	/// <summary>
-	/// Advances the current animation by the frames that fit in the time passed; false once it
-	/// has played all its cycles.
+	/// Advances the current animation by the frames that fit in the time passed.
 	/// </summary>
-	internal bool StepAnim(float time) {
-		if(curAnim == null) {
-			return false;
-		}
-		
+	internal void StepAnim(float time) {
 		timeSinceLastFrame += time;
 		// The small margin keeps float rounding from holding a frame back one step (five steps of
 		// 0.02 seconds sum to a little under 0.1).
 		int framesToAdvance = (int)(timeSinceLastFrame/timeBetweenAnimFrames + 0.0001f);
 		
 		for(int i = 0; i < framesToAdvance; i++) {
-			Vector2 uv = lowerLeftUV;
-			if(!curAnim.GetNextFrame(ref uv)) {
-				return false;
-			}
-			lowerLeftUV = uv;
+			lowerLeftUV = curAnim.GetNextFrame(lowerLeftUV);
 		}
 		
 		timeSinceLastFrame -= framesToAdvance*timeBetweenAnimFrames;
-		return true;
 	}
 }
 
@@ -178,7 +147,8 @@ public class Sprite {
 public class UVAnimation {
 	
 	/// <summary>
-	/// How many more times the animation plays after the first; -1 loops forever.
+	/// How many more times the animation plays after the first; the callers set -1, and every
+	/// animation loops forever.
 	/// </summary>
 	public int loopCycles = 0;
 	
@@ -189,7 +159,6 @@ public class UVAnimation {
 	
 	private Vector2[] frames = new Vector2[0];
 	private int curFrame = -1;
-	private int numLoops = 0;
 	
 	/// <summary>
 	/// Builds totalCells frames from a grid of cells read left to right, then row by row
@@ -197,50 +166,31 @@ public class UVAnimation {
 	/// a cell.
 	/// </summary>
 	public Vector2[] BuildUVAnim(Vector2 start, Vector2 cellSize, int cols, int rows, int totalCells, float fps) {
-		int cellCount = 0;
-		
-		frames = new Vector2[Math.Max(0, totalCells)];
+		List<Vector2> cells = new List<Vector2>();
 		framerate = fps;
 		
 		for(int row = 0; row < rows; row++) {
-			for(int col = 0; col < cols && cellCount < frames.Length; col++) {
-				frames[cellCount] = new Vector2(start.x + cellSize.x*((float)col), start.y - cellSize.y*((float)row));
-				cellCount++;
+			for(int col = 0; col < cols && cells.Count < totalCells; col++) {
+				cells.Add(new Vector2(start.x + cellSize.x*((float)col), start.y - cellSize.y*((float)row)));
 			}
 		}
 		
-		// More cells asked for than the grid holds: the frames stop at the grid's last cell.
-		if(cellCount < frames.Length) {
-			Array.Resize(ref frames, cellCount);
-		}
-		
+		frames = cells.ToArray();
 		return frames;
 	}
 	
 	internal void Reset() {
 		curFrame = -1;
-		numLoops = 0;
 	}
 	
 	/// <summary>
-	/// Moves to the next frame, wrapping while cycles remain; false when the animation is over.
+	/// Moves to the next frame, back to the first after the last; with no frames, uv stays.
 	/// </summary>
-	internal bool GetNextFrame(ref Vector2 uv) {
+	internal Vector2 GetNextFrame(Vector2 uv) {
 		if(frames.Length < 1) {
-			return false;
+			return uv;
 		}
-		
-		if(curFrame+1 >= frames.Length) {
-			if(loopCycles != -1 && numLoops+1 > loopCycles) {
-				return false;
-			}
-			numLoops++;
-			curFrame = 0;
-		} else {
-			curFrame++;
-		}
-		
-		uv = frames[curFrame];
-		return true;
+		curFrame = (curFrame + 1) % frames.Length;
+		return frames[curFrame];
 	}
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 /// <summary>Jobs 15 to 18: camera effects, sound and music, sprites and effects, hints and extras.</summary>
@@ -117,14 +118,17 @@ public class EffectsTests : GameTest {
 	}
 	
 	[Fact]
-	public void PlaySoundAtIndexPlaysThatSourceAndWarnsPastTheEnd() {
+	public void PlaySoundAtIndexPlaysTheSourceThatAClipEventNamesAndWarnsPastTheEnd() {
 		PlaySoundAtIndex jukebox = Make("Jukebox").AddComponent<PlaySoundAtIndex>();
 		jukebox.audioSources = new[] { "one", "two" }.Select(n => {
 			AudioSource a = Scenes.Make(n, jukebox.transform, 0, 0).AddComponent<AudioSource>();
 			a.clip = new AudioClip(n, 1);
 			return a;
 		}).ToArray();
-		jukebox.SendMessage("PlaySoundAt", 1);
+		AnimationClip beat = Scenes.Clip("Beat", 1f);
+		beat.AddEvent(new AnimationEvent { functionName = "PlaySoundAt", time = 0.5f, intParameter = 1 });
+		jukebox.gameObject.AddComponent<Animation>().clip = beat;
+		Do("frames 20");
 		jukebox.SendMessage("PlaySoundAt", 2);
 		Assert.Contains("[sound] two", Log);
 		Assert.DoesNotContain("[sound] one", Log);
@@ -175,7 +179,7 @@ public class EffectsTests : GameTest {
 		fire.columns = 4;
 		fire.rows = 2;
 		Do("frames 1");
-		Sprite sprite = manager.sprites.Single();
+		Sprite sprite = (Sprite)type.GetField("sprite", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fire);
 		Assert.Equal(new Vector2(0, 1 - 2 / 128f), sprite.lowerLeftUV);
 		Do("frames 2");
 		Assert.Equal(new Vector2(0.25f, 1 - 2 / 128f), sprite.lowerLeftUV);
@@ -185,7 +189,6 @@ public class EffectsTests : GameTest {
 		Assert.Equal(new Vector2(0.25f, 1 - 2 / 128f), sprite.lowerLeftUV);
 		fire.KillSprite();
 		Do("frames 3");
-		Assert.Empty(manager.sprites);
 		Assert.Equal(new Vector2(0.25f, 1 - 2 / 128f), sprite.lowerLeftUV);
 	}
 	

@@ -27,6 +27,8 @@ public abstract class GameTest : IDisposable {
 	/// <summary>A new start of the program on the same save.</summary>
 	protected void Restart(RuntimePlatform platform = RuntimePlatform.IPhonePlayer) {
 		foreach (FieldInfo f in typeof(Director).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+			// The paid or free version is the source's own setting.
+			if (f.Name == "freeVersion") continue;
 			f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 		}
 		Director.musicOn = Director.soundOn = true;

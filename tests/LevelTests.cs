@@ -36,6 +36,12 @@ public class LevelTests : GameTest {
 		float speed = Player.lastBarrel.movingAnimation["Barrel Move"].speed;
 		Do("frames 5");
 		Assert.True(Player.lastBarrel.movingAnimation["Barrel Move"].speed > speed);
+		
+		// A replay's barrels start afresh.
+		Click("pauseBackground");
+		Click("replayIcon");
+		AnimationState move = GameObject.Find("Barrel 3").GetComponent<Barrel>().movingAnimation["Barrel Move"];
+		Assert.True(move.enabled && move.speed == 1f);
 	}
 	
 	[Fact]

@@ -15,7 +15,6 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public bool loop;
 		public bool mute;
-		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() {
 			isPlaying = true;
@@ -24,11 +23,12 @@ namespace UnityEngine {
 		public void Stop() { isPlaying = false; }
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default, Loop }
 
 	public sealed class AnimationEvent {
 		public string functionName;
 		public float time;
+		public int intParameter;
 	}
 
 	public class AnimationClip : Object {
@@ -55,7 +55,6 @@ namespace UnityEngine {
 		List<AnimationState> states = new List<AnimationState>();
 		bool begun;
 		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 
 		public AnimationClip clip {
 			get { return defaultClip; }
@@ -65,6 +64,12 @@ namespace UnityEngine {
 			states.Add(new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode });
 		}
 		public int GetClipCount() { return states.Count; }
+		// A copy has the same clips in states of its own, and plays automatically again.
+		internal void CopyClips(Animation source) {
+			states = new List<AnimationState>();
+			begun = false;
+			foreach (AnimationState s in source.states) AddClip(s.clip, s.name);
+		}
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 
@@ -98,19 +103,19 @@ namespace UnityEngine {
 				if (!s.enabled) continue;
 				s.time += dt * s.speed;
 				Fire(s, s.firedTo);
-				bool loops = (s.wrapMode == WrapMode.Loop || (s.wrapMode == WrapMode.Default && wrapMode == WrapMode.Loop));
 				if (s.time >= s.clip.length && s.clip.length > 0) {
-					if (loops) { s.time -= s.clip.length; Fire(s, -1f); }
-					else if (s.wrapMode != WrapMode.ClampForever) { s.enabled = false; s.time = 0f; }
+					if (s.wrapMode == WrapMode.Loop) { s.time -= s.clip.length; Fire(s, -1f); }
+					else { s.enabled = false; s.time = 0f; }
 				}
 				s.firedTo = s.time;
 			}
 		}
 
-		// Sends each event of the state's clip whose time lies after from and up to the state's time.
+		// Sends each event of the state's clip whose time lies after from and up to the state's time,
+	// with its number for a receiver that takes one.
 		void Fire(AnimationState s, float from) {
 			foreach (AnimationEvent e in s.clip.events.ToArray()) {
-				if (e.time > from && e.time <= s.time && s.enabled && !destroyed) Engine.SendMessage(gameObject, e.functionName, null);
+				if (e.time > from && e.time <= s.time && s.enabled && !destroyed) Engine.SendMessage(gameObject, e.functionName, e.intParameter);
 			}
 		}
 	}

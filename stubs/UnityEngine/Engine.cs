@@ -16,7 +16,7 @@ namespace UnityEngine {
 		internal static List<Component> components = new List<Component>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Invocation> invokes = new List<Invocation>();
-		static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+		static List<Object> destroys = new List<Object>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static List<string> sceneOrder = new List<string>();
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -98,11 +98,8 @@ namespace UnityEngine {
 			foreach (Coroutine c in coroutines.ToArray()) {
 				if (c.waitingOn is WaitForEndOfFrame) Step(c);
 			}
-			foreach (KeyValuePair<Object, float> d in destroys.ToArray()) {
-				if (d.Value > Time.time) continue;
-				destroys.Remove(d);
-				DestroyNow(d.Key);
-			}
+			foreach (Object d in destroys.ToArray()) DestroyNow(d);
+			destroys.Clear();
 		}
 
 		/// <summary>Clears every object, scene load, timer and input, for a new start in the same process.</summary>
@@ -112,7 +109,7 @@ namespace UnityEngine {
 			Physics.pairs.Clear();
 			Physics.gravity = new Vector3(0, -9.81f, 0);
 			pendingLoad = null;
-			Application.loadedLevelValue = -1; Application.loadedLevelNameValue = "";
+			Application.loadedLevelNameValue = "";
 			Application.platformValue = RuntimePlatform.IPhonePlayer;
 			Screen.widthValue = 1024; Screen.heightValue = 768;
 			Time.timeValue = 0; Time.realtime = 0; Time.frame = 0; Time.timeScale = 1f; Time.deltaTimeValue = 0;
@@ -139,10 +136,9 @@ namespace UnityEngine {
 				DestroyNow(go);
 			}
 			Application.loadedLevelNameValue = name;
-			Application.loadedLevelValue = sceneOrder.IndexOf(name);
 			Build(scenes[name]);
 			Application.isLoadingLevelValue = pendingLoad != null;
-			foreach (MonoBehaviour b in Live()) Call(b, "OnLevelWasLoaded", Application.loadedLevel);
+			foreach (MonoBehaviour b in Live()) Call(b, "OnLevelWasLoaded", sceneOrder.IndexOf(name));
 		}
 
 		/// <summary>Runs a builder, then wakes what it made, as a scene's objects wake when it loads.</summary>
@@ -256,9 +252,8 @@ namespace UnityEngine {
 			coroutines.Remove(c);
 		}
 
-		internal static void DestroyLater(Object obj, float delay) {
-			if (obj == null) return;
-			destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+		internal static void DestroyLater(Object obj) {
+			if (obj != null) destroys.Add(obj);
 		}
 
 		static void DestroyNow(Object obj) {
@@ -301,6 +296,7 @@ namespace UnityEngine {
 				copy = CopyTree(source, null, map);
 				foreach (KeyValuePair<Object, Object> pair in map) {
 					if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
+					if (pair.Key is Animation) ((Animation)pair.Value).CopyClips((Animation)pair.Key);
 				}
 			} finally { if (outer) building = false; }
 			if (position.HasValue) copy.transform.position = position.Value;
@@ -314,14 +310,12 @@ namespace UnityEngine {
 			GameObject copy = new GameObject(parent == null ? source.name + "(Clone)" : source.name);
 			map[source] = copy;
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.activeSelfValue = source.activeSelfValue;
 			Transform t = copy.transform;
 			map[source.transform] = t;
 			if (parent != null) t.parent = parent;
 			t.localPosition = parent == null ? source.transform.position : source.transform.localPosition;
 			t.localRotation = parent == null ? source.transform.rotation : source.transform.localRotation;
-			t.localScale = source.transform.localScale;
 			foreach (Component c in source.components) {
 				if (c is Transform || c.destroyed) continue;
 				map[c] = copy.AddComponent(c.GetType());
@@ -330,15 +324,15 @@ namespace UnityEngine {
 			return copy;
 		}
 
-		// Copies what the engine would serialize: public fields and [SerializeField] ones. References
-		// into the copied tree point at the copies.
+		// Copies what the engine would serialize: public fields. References into the copied tree
+		// point at the copies.
 		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map) {
 			for (Type type = from.GetType(); type != typeof(Component) && type != null; type = type.BaseType) {
 			// A copy is a new object: it wakes and starts on its own.
 			if (type == typeof(MonoBehaviour)) continue;
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null && type.Assembly != typeof(Engine).Assembly) continue;
+					if (f.IsInitOnly) continue;
+					if (!f.IsPublic && type.Assembly != typeof(Engine).Assembly) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}

@@ -60,9 +60,7 @@ namespace UnityEngine {
 		internal static string Name(Texture t) { return t == null ? "" : t.name; }
 
 		public static bool Button(Rect position, string text) { return Clicked("Button", text, position); }
-		public static bool Button(Rect position, Texture image) { return Clicked("Button", Name(image), position); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
-		public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, image); }
+		public static bool Button(Rect position, Texture image, GUIStyle style) { return Clicked("Button", Name(image), position); }
 
 		// The first enabled button drawn under the click takes it.
 		static bool Clicked(string kind, string content, Rect position) {
@@ -74,9 +72,6 @@ namespace UnityEngine {
 		}
 
 		public static void Label(Rect position, string text) { Record("Label", text, position); }
-		public static void Label(Rect position, Texture image) { Record("Label", Name(image), position); }
-		public static void Label(Rect position, string text, GUIStyle style) { Label(position, text); }
-		public static void Label(Rect position, Texture image, GUIStyle style) { Label(position, image); }
 		public static void DrawTexture(Rect position, Texture image) { Record("Texture", Name(image), position); }
 
 		public static void BeginGroup(Rect position) { offsets.Add(new Vector2(position.x, position.y)); }

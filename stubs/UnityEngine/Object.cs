@@ -25,8 +25,7 @@ namespace UnityEngine {
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static void Destroy(Object obj) { Engine.DestroyLater(obj, 0f); }
-		public static void Destroy(Object obj, float delay) { Engine.DestroyLater(obj, delay); }
+		public static void Destroy(Object obj) { Engine.DestroyLater(obj); }
 		public static void DontDestroyOnLoad(Object obj) {
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.keep = true;
@@ -37,9 +36,6 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute {
@@ -54,7 +50,6 @@ namespace UnityEngine {
 		internal bool activeSelfValue = true;
 		internal bool keep;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; private set; }
 
 		public GameObject() : this("New Game Object") { }
@@ -63,9 +58,6 @@ namespace UnityEngine {
 			transform = new Transform();
 			Attach(transform);
 			Engine.objects.Add(this);
-		}
-		public GameObject(string name, params Type[] types) : this(name) {
-			foreach (Type t in types) AddComponent(t);
 		}
 
 		internal void Attach(Component c) {
@@ -77,7 +69,6 @@ namespace UnityEngine {
 			get { return activeSelfValue; }
 			set { SetActive(value); }
 		}
-		public bool activeSelf { get { return activeSelfValue; } }
 		public bool activeInHierarchy {
 			get { return !destroyed && activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -108,10 +99,10 @@ namespace UnityEngine {
 			foreach (Component c in components) if (c is T && !c.destroyed) list.Add((T)c);
 			return list.ToArray();
 		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component {
+		public T[] GetComponentsInChildren<T>() where T : Component {
 			List<T> list = new List<T>();
 			foreach (Transform t in transform.AllBelow()) {
-				if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
+				if (!t.gameObject.activeInHierarchy) continue;
 				list.AddRange(t.gameObject.GetComponents<T>());
 			}
 			return list.ToArray();
@@ -159,15 +150,13 @@ namespace UnityEngine {
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component { return gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 		public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName, null); }
-		public void BroadcastMessage(string methodName, object value) { gameObject.BroadcastMessage(methodName, value); }
 
 		public Collider collider { get { return gameObject.collider; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
@@ -211,7 +200,6 @@ namespace UnityEngine {
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition = Vector3.zero;
 		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localScale = Vector3.one;
 
 		public Transform parent {
 			get { return parentValue; }
@@ -228,24 +216,15 @@ namespace UnityEngine {
 		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
 
 		public Vector3 position {
-			get { return parentValue == null ? localPosition : parentValue.position + parentValue.rotation * Vector3.Scale(parentValue.lossyScale, localPosition); }
-			set {
-				if (parentValue == null) { localPosition = value; return; }
-				Vector3 s = parentValue.lossyScale;
-				Vector3 l = Quaternion.Inverse(parentValue.rotation) * (value - parentValue.position);
-				localPosition = new Vector3(s.x != 0 ? l.x / s.x : 0, s.y != 0 ? l.y / s.y : 0, s.z != 0 ? l.z / s.z : 0);
-			}
+			get { return parentValue == null ? localPosition : parentValue.position + parentValue.rotation * localPosition; }
+			set { localPosition = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * (value - parentValue.position); }
 		}
 		public Quaternion rotation {
 			get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
 			set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
 		}
-		public Vector3 lossyScale {
-			get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
-		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo) {
@@ -254,16 +233,7 @@ namespace UnityEngine {
 		public void Translate(Vector3 translation, Transform relativeTo) {
 			position += relativeTo != null ? relativeTo.rotation * translation : translation;
 		}
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-		public void Rotate(Vector3 eulerAngles, Space relativeTo) {
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
 
 		public Transform Find(string name) {
 			Transform t = this;

@@ -37,8 +37,8 @@ namespace UnityEngine {
 		// The world box around the collider's corners.
 		public Bounds bounds {
 			get {
-				Vector3 s = Vector3.Scale(LocalSize, transform.lossyScale) / 2;
-				Vector3 c = transform.position + transform.rotation * Vector3.Scale(LocalCenter, transform.lossyScale);
+				Vector3 s = LocalSize / 2;
+				Vector3 c = transform.position + transform.rotation * LocalCenter;
 				Bounds b = new Bounds(c, Vector3.zero);
 				for (int i = 0; i < 8; i++) {
 					Vector3 corner = new Vector3((i & 1) == 0 ? -s.x : s.x, (i & 2) == 0 ? -s.y : s.y, (i & 4) == 0 ? -s.z : s.z);

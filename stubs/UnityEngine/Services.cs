@@ -14,10 +14,9 @@ namespace UnityEngine {
 		public static float time { get { return timeValue; } }
 		public static float deltaTime { get { return deltaTimeValue; } }
 		public static float realtimeSinceStartup { get { return realtime; } }
-		public static int frameCount { get { return frame; } }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved }
 
 	public struct Touch {
 		public Vector2 position;
@@ -49,20 +48,18 @@ namespace UnityEngine {
 		public static int height { get { return heightValue; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { WindowsWebPlayer, IPhonePlayer }
+	public enum NetworkReachability { ReachableViaLocalAreaNetwork }
 
 	public static class Application {
 		internal static RuntimePlatform platformValue = RuntimePlatform.IPhonePlayer;
 		internal static string loadedLevelNameValue = "";
-		internal static int loadedLevelValue = -1;
 		internal static bool isLoadingLevelValue;
 		public static int targetFrameRate = -1;
 		public static bool runInBackground;
 		public static RuntimePlatform platform { get { return platformValue; } }
-		public static bool isWebPlayer { get { return platformValue == RuntimePlatform.WindowsWebPlayer || platformValue == RuntimePlatform.OSXWebPlayer; } }
+		public static bool isWebPlayer { get { return platformValue == RuntimePlatform.WindowsWebPlayer; } }
 		public static string loadedLevelName { get { return loadedLevelNameValue; } }
-		public static int loadedLevel { get { return loadedLevelValue; } }
 		public static bool isLoadingLevel { get { return isLoadingLevelValue; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
@@ -124,7 +121,6 @@ namespace UnityEngine {
 			File.WriteAllLines(file, lines);
 		}
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) {
 			string v; int i;

@@ -9,26 +9,19 @@ namespace UnityEngine.SocialPlatforms {
 
 	public interface IAchievement {
 		string id { get; }
-		double percentCompleted { get; }
-		bool completed { get; }
 	}
 
 	public interface IAchievementDescription {
-		string id { get; }
 		string title { get; }
 		Texture2D image { get; }
 		int points { get; }
 	}
 
-	public interface IScore {
-		string leaderboardID { get; }
-		long value { get; }
-	}
+	public interface IScore { }
 
 	public interface ILocalUser {
 		void Authenticate(Action<bool> callback);
 		bool authenticated { get; }
-		string userName { get; }
 	}
 
 	public class GameCenter : ILocalUser, IAchievement, IScore, IAchievementDescription {
@@ -39,7 +32,6 @@ namespace UnityEngine.SocialPlatforms {
 
 		public string id { get; set; }
 		public double percentCompleted { get; set; }
-		public bool completed { get { return percentCompleted >= 100.0; } }
 		public string title { get; set; }
 		public Texture2D image { get; set; }
 		public int points { get; set; }
@@ -47,7 +39,6 @@ namespace UnityEngine.SocialPlatforms {
 		public long value { get; set; }
 
 		public bool authenticated { get; private set; }
-		public string userName { get { return authenticated ? "Player" : ""; } }
 		public void Authenticate(Action<bool> callback) { authenticated = true; callback(true); }
 
 		public static void Describe(string id, string title, int points) {
