@@ -47,7 +47,6 @@ namespace UnityEngine {
 		public bool enabled;
 		public WrapMode wrapMode;
 		internal float firedTo = -1f;
-		public float length { get { return clip.length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable {
@@ -126,7 +125,6 @@ namespace UnityEngine {
 		public bool enableEmission = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Light : Behaviour {

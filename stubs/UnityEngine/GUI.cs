@@ -11,7 +11,6 @@ namespace UnityEngine {
 
 	public class GUIStyle {
 		public GUIStyleState normal = new GUIStyleState();
-		public Font font;
 	}
 
 	public class GUISkin {

@@ -8,8 +8,6 @@ namespace UnityEngine {
 	public struct Bounds {
 		public Vector3 min, max;
 		public Bounds(Vector3 center, Vector3 size) { min = center - size / 2; max = center + size / 2; }
-		public Vector3 center { get { return (min + max) / 2; } }
-		public Vector3 size { get { return max - min; } }
 		public void Encapsulate(Vector3 p) {
 			min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
 			max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
