@@ -111,7 +111,7 @@ namespace UnityEngine {
 		}
 
 		// Sends each event of the state's clip whose time lies after from and up to the state's time,
-	// with its number for a receiver that takes one.
+		// with its number for a receiver that takes one.
 		void Fire(AnimationState s, float from) {
 			foreach (AnimationEvent e in s.clip.events.ToArray()) {
 				if (e.time > from && e.time <= s.time && s.enabled && !destroyed) Engine.SendMessage(gameObject, e.functionName, e.intParameter);

@@ -328,8 +328,8 @@ namespace UnityEngine {
 		// point at the copies.
 		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map) {
 			for (Type type = from.GetType(); type != typeof(Component) && type != null; type = type.BaseType) {
-			// A copy is a new object: it wakes and starts on its own.
-			if (type == typeof(MonoBehaviour)) continue;
+				// A copy is a new object: it wakes and starts on its own.
+				if (type == typeof(MonoBehaviour)) continue;
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (f.IsInitOnly) continue;
 					if (!f.IsPublic && type.Assembly != typeof(Engine).Assembly) continue;
