@@ -25,6 +25,8 @@ public class AchievementManager
 			// Ids already in the loaded list are not reported again.
 			if(achieved == null)
 			{
+				achieved = Social.CreateAchievement();
+				achieved.id = achievementID;
 				processingAchievements.Add(achieved);
 				// Progress of 100 marks the achievement fully complete.
 				Social.ReportProgress(achievementID, 100.0, AwardedAchievement);
@@ -84,9 +86,9 @@ public class AchievementManager
 	
 	private void ValidateAchievementsInProcess()
 	{
-		foreach(IAchievement _a in processingAchievements)
+		foreach(IAchievement _a in processingAchievements.ToArray())
 		{
-			if(achievements.Contains(_a))
+			if(GetEarnedAchievement(_a.id) != null)
 			{
 				processingAchievements.Remove(_a);
 				

@@ -29,7 +29,7 @@ public class Cupcake : MonoBehaviour
         go.SetActiveRecursively(true);
 
         // Awards 15 to the coin count before the cupcake removes itself.
-        Director.game.DoCollectedCoin(15);
+        if(Director.game != null) Director.game.DoCollectedCoin(15);
 
         Destroy(gameObject);
     }

@@ -20,7 +20,7 @@ public class ExplodingWall : MonoBehaviour
         {
             // With a helmet the wall breaks and disables itself. Otherwise the player drops and
             // either spends the second life or ends the game.
-            if(Director.player.HasVikingHelmet())
+            if(Director.player != null && Director.player.HasVikingHelmet())
             {
                 Director.game.PlaySound("wall", 100);
                 smoke.enableEmission = true;

@@ -113,9 +113,9 @@ public class GameManager {
 		Utilities.Pause(false);
 		levelStarted = true;
 		startTime = Time.time;
-		// Once pan has been found, a Reset reuses the objects already located instead of searching
-		// the scene again.
-		if( pan == null ){
+		// Once the scene's objects have been found, a Reset reuses them instead of searching the
+		// scene again.
+		if( resetLevel == null ){
 			GameObject obj = GameObject.Find("Reset Level");
 			if( obj == null ){
 				Debug.LogWarning("No Reset Level prefab found in the scene!");

@@ -30,7 +30,7 @@ public class HiddenSecret : MonoBehaviour
         go.SetActiveRecursively(true);
 
         // Counts a found secret, then the trigger destroys itself.
-        Director.game.DoFoundSecret();
+        if(Director.game != null) Director.game.DoFoundSecret();
 
         Destroy(gameObject);
     }

@@ -664,10 +664,11 @@ public class InGameGUI : MonoBehaviour
 		}
  
 		// Screen is set to Loading at once, so the pause menu stops drawing during the
-		// end-of-frame wait in DoLoadLevel.
+		// end-of-frame wait in DoLoadLevel; the load counts as begun, so Loading() starts none.
 		if (Director.mode == Director.Modes.ScoreAttack && GUI.Button(replayLevelRect, replayIcon, GUI.skin.label))
 		{
 			OnPause(false);
+			Director.loading = true;
 			screen = Screens.Loading;
 			LoadLevel("restart");
 		}

@@ -622,7 +622,7 @@ public class MainMenuGUI : MonoBehaviour
 				Rect starsRect = new Rect(starsX, starsY, starsWidth, starsWidth * 2.0f);
 				GUI.Label(starsRect, worldStars.ToString("D2") + "/45");
 			}
-			else
+			else if (Director.mode == Director.Modes.ScoreAttack)
 			{
 				float pointsWidth = worldRect.width * 0.33f;
 				float pointsX = worldRect.x + worldRect.width * 0.42f;

@@ -79,8 +79,8 @@ public class PlaySound : MonoBehaviour
 
         playCount--;
 
-        // If overlapping is off and nothing is playing, we can destroy the audio source
-        if(!allowMultiples && playCount <= 0)
+        // An overlapping source goes when its clip ends; a shared one once nothing is playing
+        if(allowMultiples || playCount <= 0)
         {
             playing.Remove(source);
 

@@ -123,7 +123,14 @@ public class Player : MonoBehaviour
             {
                 if(Input.GetTouch(0).phase == TouchPhase.Began)
                 {
-                    Director.game.CheckShot();
+                    if(Director.game != null)
+                    {
+                        Director.game.CheckShot();
+                    }
+                    else
+                    {
+                        Shoot();
+                    }
                 }
             }
         }
@@ -355,7 +362,7 @@ public class Player : MonoBehaviour
         }
 
         float slowTimeMod = 1;
-        if(Director.game.slowTime)
+        if(Director.game != null && Director.game.slowTime)
         {
             slowTimeMod = 2;
         }
@@ -378,9 +385,12 @@ public class Player : MonoBehaviour
 		// Hand-off speed is power × 1.9125, in the shot direction.
 		rigid.velocity = shootDirection * lastBarrel.power * 1.9125f;
 
-        smokeEmitter.enableEmission = true;
-        particleEmitter1.enableEmission = false;
-        particleEmitter2.enableEmission = false;
+        if(particleEmitter1 != null)
+        {
+            smokeEmitter.enableEmission = true;
+            particleEmitter1.enableEmission = false;
+            particleEmitter2.enableEmission = false;
+        }
 
         // Physics.gravity is global, so zeroing it affects every rigidbody until Fall ramps it
         // back.

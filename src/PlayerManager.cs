@@ -226,6 +226,8 @@ public class PlayerManager {
 			}
 		} else {
 			levels[Director.currentLevel] = stars;
+			SetTotalStarsCollected();
+			Director.achievements.CheckTotalStars(starsCollected);
 			levelsCompletedUnique++;
 			Director.achievements.CheckLevelsCompleteUnique(levelsCompletedUnique);
 			Director.analytics.RecordEvent("1st Completion "+levelName+" Attempts", "Attempts", GetLevelAttempts(levelName));

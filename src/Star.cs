@@ -93,6 +93,8 @@ public class Star : MonoBehaviour {
 		animation.Play();
 		
 		yield return new WaitForSeconds(2.5f);
+		// A star touched while it fades is collected, not missed.
+		if (collected) yield break;
 		Director.game.MissedStar(starOrder);
 		gameObject.SetActiveRecursively(false);
 		
@@ -110,7 +112,7 @@ public class Star : MonoBehaviour {
 		
 		collected = true;
 		collider.enabled = false;
-		Director.game.DoCollectedCoin(10);
+		if (Director.game != null) Director.game.DoCollectedCoin(10);
 		
 		// instantiate the firefly:
 		

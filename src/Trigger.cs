@@ -275,20 +275,18 @@ public class Trigger : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The return inside each loop means only the first animation state is paused or resumed.
+	/// Every animation state is paused, or resumed at pausedAnimationSpeed.
 	/// </summary>
 	void PauseAnimation(Animation anim, bool pause) {
 		if (pause) {
 			foreach(AnimationState animState in anim) {
 				pausedAnimationSpeed = animState.speed;
 				animState.speed = 0f;	
-				return;
 			}
 		}
 		else {
 			foreach(AnimationState animState in anim) {
 				animState.speed = pausedAnimationSpeed;	
-				return;
 			}
 		}
 	}

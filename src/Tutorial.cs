@@ -9,6 +9,7 @@ public class Tutorial : MonoBehaviour {
 
 	public Texture2D tapAnywhere;
 	private bool didSlide = false;
+	private bool didSlideOut = false;
 	private Rect tapRect;
 
 	void Awake() {
@@ -36,8 +37,9 @@ public class Tutorial : MonoBehaviour {
 			didSlide = true;
 		}
 
-		if (Director.game.coinsCollected > 15) {
+		if (!didSlideOut && Director.game.coinsCollected > 15) {
 			StartCoroutine(SlideUI(tapRect, true));
+			didSlideOut = true;
 		}
 	}
 	

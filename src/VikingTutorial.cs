@@ -9,6 +9,7 @@ public class VikingTutorial : MonoBehaviour {
 	
 	public Texture2D vikingTip;
 	private bool didSlide = false;
+	private bool didSlideOut = false;
 	private Rect tapRect;
 
 	void Awake() {
@@ -20,7 +21,7 @@ public class VikingTutorial : MonoBehaviour {
 		
 		tapRect = new Rect(width/6, height, width, size);
 		
-		if ( Director.player.HasVikingHelmet() ) {
+		if ( Director.player != null && Director.player.HasVikingHelmet() ) {
 			gameObject.SetActiveRecursively(false);
 		}
 	}
@@ -36,8 +37,9 @@ public class VikingTutorial : MonoBehaviour {
 			didSlide = true;
 		}
 		
-		if (Director.game.coinsCollected > 16) {
+		if (!didSlideOut && Director.game.coinsCollected > 16) {
 			StartCoroutine(SlideUI(tapRect, true));
+			didSlideOut = true;
 		}
 	}
 	

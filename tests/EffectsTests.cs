@@ -101,6 +101,7 @@ public class EffectsTests : GameTest {
 		Assert.Equal(2, wall.GetComponents<AudioSource>().Length);
 		Do("frames 40");
 		Assert.Empty(star.GetComponents<AudioSource>());
+		Assert.Empty(wall.GetComponents<AudioSource>());
 	}
 	
 	[Fact]

@@ -88,6 +88,9 @@ public class LevelTests : GameTest {
 	public void PickupsGiveStarsFirefliesAndTheSecret() {
 		PlayFirstLevel();
 		Assert.Equal(5, Director.game.fireflyCount);
+		// The first star starts to fade, and is touched before it is gone.
+		Engine.Find("Star 1").GetComponent<Star>().timeBeforeFading = 0;
+		Do("frames 40");
 		Shoot();
 		Assert.True(Director.game.HasStar(1));
 		Assert.True(Shows("star1Earned"));
@@ -96,10 +99,12 @@ public class LevelTests : GameTest {
 		Assert.True(Director.game.foundSecret);
 		Assert.Equal(40, Director.game.coinsCollected);
 		Assert.Contains(GameCenter.achievements, a => a.id == "frocket_area_51");
+		Assert.Contains("Analytics: Earned Achievement frocket_area_51", Log);
 		
 		// The star off the path fades ten seconds after the pan and counts as missed.
 		Do("frames 400");
 		Assert.Equal(0, Director.game.missedStars[2]);
+		Assert.Equal(1, Director.game.missedStars[0]);
 		Assert.False(Engine.Find("Star 3").activeInHierarchy);
 		Assert.True(Shows("star3Missed"));
 	}
@@ -127,6 +132,8 @@ public class LevelTests : GameTest {
 		Do("frames 150");
 		// A first completion counts towards the unique completions award.
 		Assert.Contains(GameCenter.achievements, a => a.id == "frocket_potty_trained");
+		// So do its stars, now four in all.
+		Assert.Contains(GameCenter.achievements, a => a.id == "frocket_oooh_shiny");
 		Click("replayIcon");
 		Assert.True(Shows("pauseBackground"));
 		Assert.False(Director.game.HasStar(1));
@@ -137,6 +144,35 @@ public class LevelTests : GameTest {
 		Click("icon");
 		Assert.Equal(2, Engine.Drawn.FindAll(d => d.content == "levelOrb").Count);
 		Assert.True(Shows("star1") && Shows("star2"));
+	}
+	
+	[Fact]
+	public void ALevelWithoutACameraPanStartsAtOnceAndReplays() {
+		Engine.RegisterScene("1-1_intro", () => {
+			Scenes.Level();
+			foreach (string name in new[] { "Camera Pan", "Tutorial", "Viking Tutorial" }) GameObject.Find(name).active = false;
+		});
+		PlayFirstLevel();
+		Assert.Null(Director.game.pan);
+		Click("pauseBackground");
+		Click("replayIcon");
+		Assert.True(Shows("pauseBackground"));
+		Do("frames 60");
+		Shoot();
+		Assert.Equal("Barrel 2", Player.lastBarrel.name);
+	}
+	
+	[Fact]
+	public void ALevelStartedWithoutTheMainSceneFliesWithoutAGame() {
+		Engine.Reset();
+		Director.player = null;
+		Scenes.Register();
+		Application.LoadLevel("1-1_intro");
+		Do("frames 30");
+		Shoot();
+		Shoot();
+		Assert.Null(Director.game);
+		Assert.Equal("Barrel 3", GameObject.FindWithTag("Player").GetComponent<Player>().lastBarrel.name);
 	}
 	
 	[Fact]

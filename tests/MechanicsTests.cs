@@ -96,6 +96,7 @@ public class MechanicsTests : GameTest {
 		// Play, then pause, resume and stop, each the last one's delayed action.
 		Animation anim = Target("Windmill").AddComponent<Animation>();
 		anim.playAutomatically = false;
+		anim.AddClip(Scenes.Clip("Idle", 1f), "Idle");
 		anim.AddClip(Scenes.Clip("Spin", 4f), "Spin");
 		Trigger play = Trig(Kind.Start, "Play Animation", anim.gameObject, 150);
 		play.animations = new string[] { "Spin" };

@@ -34,6 +34,8 @@ public class MenuTests : GameTest {
 	
 	[Fact]
 	public void WorldsLockByStarsAndLevelOrbsShowProgress() {
+		// A locked world shows the stars it needs, whether or not it has a score attack.
+		Director.worlds[1].hasScoreAttack = true;
 		Click("playButton");
 		Assert.True(Shows("lockedIcon") && Shows("04"));
 		Click("lockedIcon");

@@ -8,7 +8,7 @@ using UnityEngine.SocialPlatforms;
 namespace UnityEngine.SocialPlatforms {
 
 	public interface IAchievement {
-		string id { get; }
+		string id { get; set; }
 	}
 
 	public interface IAchievementDescription {
@@ -70,6 +70,7 @@ namespace UnityEngine {
 			Debug.Log("[Game Center] score " + score + " on " + board);
 			callback(true);
 		}
+		public static IAchievement CreateAchievement() { return new GameCenter(); }
 		public static void LoadAchievements(Action<IAchievement[]> callback) { callback(GameCenter.achievements.ToArray()); }
 		public static void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback) { callback(GameCenter.descriptions.ToArray()); }
 		public static void LoadScores(string board, Action<IScore[]> callback) {
