@@ -13,7 +13,7 @@ public class RotationLock : MonoBehaviour {
 	/// </summary>
 	void Awake() {
 		if (!collider.isTrigger) collider.isTrigger = true;
-		barrel = (Barrel)Utilities.GetComponent<Barrel>(transform);
+		barrel = Utilities.GetComponent<Barrel>(transform);
 	}
 	
 	void OnTriggerEnter(Collider other) {

@@ -12,7 +12,7 @@ public class ShowTrajectory : MonoBehaviour {
 	/// </summary>
 	void Start() {
 		GameObject go = GameObject.FindGameObjectWithTag("Player");
-		player = (Player)Utilities.GetComponent<Player>(go.collider);
+		player = Utilities.GetComponent<Player>(go.collider);
 		Transform myTransform = player.myTransform;
 		lines = myTransform.FindChild("Lines").gameObject;
 		lines.SetActiveRecursively(false);

@@ -11,7 +11,7 @@ public class Vignette : MonoBehaviour {
 	/// Looks up the effect once, so a vignette added to the camera later is not seen.
 	/// </summary>
 	void Awake() {
-		v = (Vignetting)Utilities.GetComponent<Vignetting>(Camera.main.transform);
+		v = Utilities.GetComponent<Vignetting>(Camera.main.transform);
 	}
 	
 	void OnTriggerEnter(Collider other) {

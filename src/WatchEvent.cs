@@ -15,8 +15,8 @@ public class WatchEvent : MonoBehaviour {
 	/// passed.
 	/// </summary>
 	public void Watch() {
-		follow = (Follow)Utilities.GetComponent<Follow>(Camera.main);
-		player = (Player)Utilities.GetComponent<Player>(GameObject.FindGameObjectWithTag("Player").transform);
+		follow = Utilities.GetComponent<Follow>(Camera.main);
+		player = Utilities.GetComponent<Player>(GameObject.FindGameObjectWithTag("Player").transform);
 		oldTarget = follow.target;
 		follow.target = target;
 		watching = true;

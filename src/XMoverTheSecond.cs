@@ -11,7 +11,7 @@ public class XMoverTheSecond : MonoBehaviour
 	
 	void OnTriggerStay(Collider other) {
 		if (other.CompareTag("Player")) {
-			Player player = (Player)Utilities.GetComponent<Player>(other.transform);
+			Player player = Utilities.GetComponent<Player>(other.transform);
 			
 			// The player is not pushed while in a barrel. Movement is along the player's own X
 			// axis, speed/50 per physics step.
