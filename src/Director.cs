@@ -79,7 +79,7 @@ public class Director : MonoBehaviour {
 		Time.timeScale = 1f;
 		
 		// Screens taller than 768 pixels count as high resolution.
-		highRes = (Screen.height > 768)? true : false;
+		highRes = Screen.height > 768;
 		
 		if( Application.platform == RuntimePlatform.IPhonePlayer ){
 			achievements.Connect();

@@ -127,8 +127,7 @@ public class GameManager {
 				pan = Utilities.GetComponent<CameraPan>(obj.transform);
 			}
 			
-			Transform player = GameObject.FindGameObjectWithTag("Player").transform;
-			this.player = Utilities.GetComponent<Player>(player);
+			player = Utilities.GetComponent<Player>(GameObject.FindGameObjectWithTag("Player").transform);
 			
 			Director.analytics.RecordEvent("Started Level "+Director.currentLevel);
 			
