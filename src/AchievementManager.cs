@@ -66,9 +66,9 @@ public class AchievementManager
 	
 	private void ProcessLoadedPlayerAchievements(IAchievement[] achieved)
 	{
-		foreach(IAchievement _a in achieved)
+		foreach(IAchievement achievement in achieved)
 		{
-			achievements.Add(_a);
+			achievements.Add(achievement);
 		}
 		
 		ValidateAchievementsInProcess();
@@ -86,24 +86,24 @@ public class AchievementManager
 	
 	private void ValidateAchievementsInProcess()
 	{
-		foreach(IAchievement _a in processingAchievements.ToArray())
+		foreach(IAchievement achievement in processingAchievements.ToArray())
 		{
-			if(GetEarnedAchievement(_a.id) != null)
+			if(GetEarnedAchievement(achievement.id) != null)
 			{
-				processingAchievements.Remove(_a);
+				processingAchievements.Remove(achievement);
 				
-				Director.analytics.RecordEvent("Earned Achievement " + _a.id);
+				Director.analytics.RecordEvent("Earned Achievement " + achievement.id);
 				
-				Debug.Log("Earned Achievement " + _a.id);
+				Debug.Log("Earned Achievement " + achievement.id);
 			}
 		}
 	}
 	
 	private IAchievement GetEarnedAchievement(string achievementID)
 	{
-		foreach(IAchievement _a in achievements)
+		foreach(IAchievement achievement in achievements)
 		{
-			if(_a.id == achievementID) return _a;
+			if(achievement.id == achievementID) return achievement;
 		}
 		
 		return null;

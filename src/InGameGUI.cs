@@ -46,7 +46,7 @@ public class InGameGUI : MonoBehaviour
 	Rect star2Rect;
 	Rect star3Rect;
 	Rect fireflyRect;
-	Rect collected;
+	Rect collectedRect;
 	
 	public Transform loadingPlane;
 	public GUISkin guiSkin;
@@ -253,11 +253,11 @@ public class InGameGUI : MonoBehaviour
 		//Coin Counter
 		if (Director.mode == Director.Modes.ScoreAttack)
 		{
-			GUI.Label(collected, Director.player.GetScoreAttackPoints().ToString("D3"));
+			GUI.Label(collectedRect, Director.player.GetScoreAttackPoints().ToString("D3"));
 		}
 		else
 		{
-			GUI.Label(collected, Director.player.coins.ToString("D3"));
+			GUI.Label(collectedRect, Director.player.coins.ToString("D3"));
 		}
 		GUI.DrawTexture(starBGRect, starBackground);
 		DrawStar(star1Rect, 1, star1Earned);
@@ -370,7 +370,7 @@ public class InGameGUI : MonoBehaviour
 		{
 			yFireflyPos -= Screen.height*0.02f;
 		}
-		collected = new Rect(xFireflyPos, yFireflyPos, big, big*2);
+		collectedRect = new Rect(xFireflyPos, yFireflyPos, big, big*2);
  
 		//Pause Panel
 		float startPanelScale = Screen.height*0.66f;

@@ -8,7 +8,7 @@ public class MainMenuGUI : MonoBehaviour
 	int worldNumber = 1;
 	const float inertiaDuration = 0.5f;
 	public float cameraScrollSpeed = 40.0f;
-	private Vector2 aScrollPosition;
+	private Vector2 achievementsScrollPosition;
 
 	enum Screens
 	{
@@ -171,15 +171,15 @@ public class MainMenuGUI : MonoBehaviour
 		int y = 1;
 		int numberPerRow = 4;
 		int index = 0;
-		aScrollPosition = GUILayout.BeginScrollView(aScrollPosition);
+		achievementsScrollPosition = GUILayout.BeginScrollView(achievementsScrollPosition);
 		Utilities.BeginHorizontalCenter();
 		
-		foreach (var aDescription in Director.achievements.descriptions)
+		foreach (var description in Director.achievements.descriptions)
 		{
 			Utilities.BeginVerticalCenter();
-			GUILayout.Label(aDescription.title);
-			GUILayout.Label(aDescription.image);
-			GUILayout.Label(aDescription.points.ToString());
+			GUILayout.Label(description.title);
+			GUILayout.Label(description.image);
+			GUILayout.Label(description.points.ToString());
 			if ((index + 1) / numberPerRow >= y)
 			{
 				Utilities.EndHorizontalCenter();
@@ -239,61 +239,61 @@ public class MainMenuGUI : MonoBehaviour
 
 		// Layout is computed once from the screen size at Awake. A later resolution change is not
 		// picked up.
-		float m = Screen.height * 0.03f;
+		float margin = Screen.height * 0.03f;
 		float logoHeight = Screen.height * 0.28f;
 		float logoWidth = logoHeight * 3.17f;
-		float logoHalfHeight = logoHeight / 12.0f;
+		float logoY = logoHeight / 12.0f;
 		float logoX = (Screen.width - logoWidth) / 2;
-		logoRect = new Rect(logoX, logoHalfHeight, logoWidth, logoHeight);
+		logoRect = new Rect(logoX, logoY, logoWidth, logoHeight);
 
 		float itemHeight = Screen.height * 0.2f;
 		float itemWidth = itemHeight * 2.02f;
-		float itemY = logoRect.y + logoRect.height - m / 2.0f;
+		float itemY = logoRect.y + logoRect.height - margin / 2.0f;
 		float itemX = Screen.width * 0.05f;
 		playRect = new Rect(itemX, itemY, itemWidth, itemHeight);
 
-		float privazaWidth = Screen.height * 0.1f;
-		float privazaHeight = privazaWidth * 1.94f;
+		float privazaHeight = Screen.height * 0.1f;
+		float privazaWidth = privazaHeight * 1.94f;
 		float privazaX = itemX;
-		float privazaY = logoHalfHeight / 2.0f;
-		privazaRect = new Rect(privazaX, privazaY, privazaHeight, privazaWidth);
+		float privazaY = logoY / 2.0f;
+		privazaRect = new Rect(privazaX, privazaY, privazaWidth, privazaHeight);
 
 		float copyrightX = Screen.width / 2 - (Screen.height * 0.025f * 15.05f) / 2.0f;
 		copyrightRect = new Rect(copyrightX, Screen.height - Screen.height * 0.025f, Screen.height * 0.025f * 15.05f, Screen.height * 0.025f);
 
 		float buttonHeight = playRect.height / 1.5f;
 		float buttonWidth = 2.89f * buttonHeight;
-		float buttonY = playRect.y + playRect.height + m;
+		float buttonY = playRect.y + playRect.height + margin;
 		float buttonX = playRect.x + Screen.width * 0.02f;
 		scoreRect = new Rect(buttonX, buttonY, buttonWidth, buttonHeight);
-		float storeY = scoreRect.y + scoreRect.height + m;
+		float storeY = scoreRect.y + scoreRect.height + margin;
 		float storeX = scoreRect.x;
 		float storeHeight = buttonHeight;
 		float storeWidth = buttonWidth;
 
 		storeButtonRect = new Rect(storeX, storeY, storeWidth, storeHeight);
 
-		creditsButtonRect = new Rect(storeX, storeY + storeHeight + m, storeWidth, storeHeight);
+		creditsButtonRect = new Rect(storeX, storeY + storeHeight + margin, storeWidth, storeHeight);
 
 		float gameCenterHeight = Screen.height * 0.13f;
 		float gameCenterWidth = gameCenterHeight * 1.06f;
-		float gameCenterY = Screen.height - gameCenterHeight - m;
-		float gameCenterX = Screen.width - (gameCenterWidth * 2) - (m * 3);
+		float gameCenterY = Screen.height - gameCenterHeight - margin;
+		float gameCenterX = Screen.width - (gameCenterWidth * 2) - (margin * 3);
 		gameCenterRect = new Rect(gameCenterX, gameCenterY, gameCenterWidth, gameCenterHeight);
 
-		float settingsX = gameCenterX + gameCenterWidth + m;
+		float settingsX = gameCenterX + gameCenterWidth + margin;
 		settingsButtonRect = new Rect(settingsX, gameCenterY, gameCenterWidth, gameCenterHeight);
 
 		float fullVersionSize = gameCenterHeight * 2.0f;
-		float fullVersionX = gameCenterX + m / 2.0f;
-		float fullVersionY = gameCenterY - fullVersionSize - m;
+		float fullVersionX = gameCenterX + margin / 2.0f;
+		float fullVersionY = gameCenterY - fullVersionSize - margin;
 		fullVersionRect = new Rect(fullVersionX, fullVersionY, fullVersionSize, fullVersionSize);
 
 		float appStoreHeight = gameCenterHeight;
 		float appStoreWidth = 2.52f * appStoreHeight;
 
 		float appStoreX = fullVersionX;
-		float appStoreY = gameCenterY - gameCenterHeight - m;
+		float appStoreY = gameCenterY - gameCenterHeight - margin;
 		appStoreRect = new Rect(appStoreX, appStoreY, appStoreWidth, appStoreHeight);
 
 		float settingsScreenHeight = Screen.height;
@@ -1054,8 +1054,7 @@ public class MainMenuGUI : MonoBehaviour
 				costRect.y += powerRect.height * 0.05f;
 			}
 			string analyticPurchased = Utilities.GetTitle(pair.Key);
-			string amount;
-			amount = pair.Value.ToString();
+			string amount = pair.Value.ToString();
 			SetIcons(pair.Key);
 			if (pair.Value <= 0)
 			{

@@ -5,7 +5,7 @@ public class MakeCharacterBounce : MonoBehaviour
 {
     public int bounce = 3;
 
-    CharacterController c;
+    CharacterController controller;
     Vector3 moveDirection = Vector3.zero;
     bool startedBounce = false;
     float x;
@@ -13,7 +13,7 @@ public class MakeCharacterBounce : MonoBehaviour
 
     void Awake()
     {
-        c = GetComponent<CharacterController>();
+        controller = GetComponent<CharacterController>();
     }
 
     /// <summary>
@@ -22,7 +22,7 @@ public class MakeCharacterBounce : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if(c == null)
+        if(controller == null)
         {
             return;
         }
@@ -32,7 +32,7 @@ public class MakeCharacterBounce : MonoBehaviour
             Bounce();
             startedBounce = true;
         }
-        else if(c.isGrounded)
+        else if(controller.isGrounded)
         {
             Destroy(GetComponent<MakeCharacterBounce>());
         }
@@ -47,19 +47,19 @@ public class MakeCharacterBounce : MonoBehaviour
         if(!startedBounce)
         {
             // Horizontal velocity is read only on the first bounce and reused after that.
-            x = c.velocity.x;
-            z = c.velocity.z;
+            x = controller.velocity.x;
+            z = controller.velocity.z;
         }
 
         // SimpleMove ignores the y of its argument and applies gravity itself.
-        c.SimpleMove(new Vector3(x, bounce, z));
+        controller.SimpleMove(new Vector3(x, bounce, z));
 
-        if(c.isGrounded)
+        if(controller.isGrounded)
         {
             moveDirection = new Vector3(x, bounce, z);
         }
 
         moveDirection.y += Physics.gravity.y * Time.deltaTime;
-        c.Move(moveDirection * Time.deltaTime);
+        controller.Move(moveDirection * Time.deltaTime);
     }
 }

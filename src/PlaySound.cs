@@ -7,7 +7,7 @@ public class PlaySound : MonoBehaviour
     public AudioSource[] sounds;        // All sounds contained on child objects
     public bool allowMultiples = false; // Allow sounds to overlap over each other. Good for stuff like impact sound effects
 
-    AudioSource a = null;
+    AudioSource currentSource = null;
     AudioClip sound;
     int playCount = 0;
 
@@ -19,12 +19,12 @@ public class PlaySound : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        a = audio;
-        if(a != null)
+        currentSource = audio;
+        if(currentSource != null)
         {
             // Save the clip for re-use
-            sound = a.clip;
-            Destroy(a);
+            sound = currentSource.clip;
+            Destroy(currentSource);
         }
     }
 
@@ -40,23 +40,23 @@ public class PlaySound : MonoBehaviour
         // replay the same source.
         if((!allowMultiples && playCount == 0) || allowMultiples)
         {
-            a = AddSource();
+            currentSource = AddSource();
         }
 
         // playCount counts pending KillAudio waits; each play starts one.
         playCount++;
         // Start the audio
-        a.Play();
+        currentSource.Play();
         // Start the coroutine that will kill the audio when it's done
-        StartCoroutine(KillAudio(a));
+        StartCoroutine(KillAudio(currentSource));
     }
 
     public void StopDefaultSound()
     {
         // Stops only the most recently assigned source.
-        if(a != null)
+        if(currentSource != null)
         {
-            a.Stop();
+            currentSource.Stop();
         }
     }
 

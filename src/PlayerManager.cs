@@ -141,13 +141,13 @@ public class PlayerManager {
 	public void LoadLevelData()
 	{		
 		string json = PlayerPrefs.GetString("Levels");
-		IDictionary idic = Json.Deserialize(json) as IDictionary;
+		IDictionary storedLevels = Json.Deserialize(json) as IDictionary;
 		levels = new Dictionary<string, List<int>>();
 		
-		foreach(string key in idic.Keys)	
+		foreach(string key in storedLevels.Keys)	
 		{
 			List<int> intList = new List<int>();	
-			string[] array = idic[key].ToString().Split(',');
+			string[] array = storedLevels[key].ToString().Split(',');
 			
 			foreach(string item in array)
 			{
@@ -159,11 +159,11 @@ public class PlayerManager {
 		
 		//parse json from string
 		json = PlayerPrefs.GetString("Worlds");
-		IDictionary idic2 = Json.Deserialize(json) as IDictionary;
+		IDictionary storedWorlds = Json.Deserialize(json) as IDictionary;
 		worlds = new Dictionary<string, int>();
 		
-		foreach(string key in idic2.Keys) {
-			worlds.Add(key, System.Convert.ToInt32(idic2[key]));
+		foreach(string key in storedWorlds.Keys) {
+			worlds.Add(key, System.Convert.ToInt32(storedWorlds[key]));
 		}
 		
 		// Recomputes per-world totals from levels, overwriting the parsed world values.
@@ -211,15 +211,15 @@ public class PlayerManager {
 			// Reads and writes by Director.currentLevel while the check uses levelName, so the two
 			// must name the same level.
 			int currentStars = GetStarCount(levels[Director.currentLevel]);
-			int stars2 = GetStarCount(stars);
+			int newStars = GetStarCount(stars);
 			
-			if(currentStars < stars2) {
+			if(currentStars < newStars) {
 				levels[Director.currentLevel] = stars;
-				if(stars2 >= 3)
+				if(newStars >= 3)
 					Director.achievements.AwardAchievement("frocket_super_star");
 				
 				SetTotalStarsCollected();
-				Director.analytics.RecordEvent("Most Stars Level "+levelName, "Stars", stars2);
+				Director.analytics.RecordEvent("Most Stars Level "+levelName, "Stars", newStars);
 				Director.analytics.RecordEvent("Total Stars", "Stars", starsCollected);
 				
 				Director.achievements.CheckTotalStars(starsCollected);
