@@ -361,8 +361,8 @@ public class InGameGUI : MonoBehaviour
  
 		//Firefly counter
 		height = Screen.height/8;
-		float width2 = height*2.75f;
-		fireflyRect = new Rect(width2/8, Screen.height - height, width2, height);
+		float fireflyWidth = height*2.75f;
+		fireflyRect = new Rect(fireflyWidth/8, Screen.height - height, fireflyWidth, height);
 		float big = fireflyRect.width*0.6f;
 		float xFireflyPos = fireflyRect.x + big/1.3f;
 		float yFireflyPos = fireflyRect.y+big/12;
@@ -376,20 +376,19 @@ public class InGameGUI : MonoBehaviour
 		float startPanelScale = Screen.height*0.66f;
 		pausePanelRect = new Rect(Screen.width*0.03f, 0, startPanelScale, Screen.height);
 		float length = pausePanelRect.height/9;
-		float size2 = length;
 		float startX = pausePanelRect.x + pausePanelRect.width*0.65f;
 		float startY = Screen.height*0.53f;
-		musicToggleRect = new Rect(startX, startY, length, size2);
-		soundToggleRect = new Rect(musicToggleRect.x, musicToggleRect.y + size2 + size2/7, musicToggleRect.width, musicToggleRect.height);
-		float length2 = length*1.2f;
-		float xPos2 = pausePanelRect.x + pausePanelRect.width*0.4f;
-		float yPos2 = Screen.height*0.85f;
-		levelSelectRect = new Rect(xPos2, yPos2, length2, length2);
+		musicToggleRect = new Rect(startX, startY, length, length);
+		soundToggleRect = new Rect(musicToggleRect.x, musicToggleRect.y + length + length/7, musicToggleRect.width, musicToggleRect.height);
+		float levelSelectSize = length*1.2f;
+		float xLevelSelectPos = pausePanelRect.x + pausePanelRect.width*0.4f;
+		float yLevelSelectPos = Screen.height*0.85f;
+		levelSelectRect = new Rect(xLevelSelectPos, yLevelSelectPos, levelSelectSize, levelSelectSize);
 		replayLevelRect = new Rect(levelSelectRect.x + musicToggleRect.width/4 + levelSelectRect.width, levelSelectRect.y, levelSelectRect.width, levelSelectRect.height);
-		float biglength = length2*1.2f;
-		float xPos3 = pausePanelRect.x + pausePanelRect.width - biglength/1.7f;
-		float yPos3 =  Screen.height*0.65f;
-		resumeRect = new Rect(xPos3, yPos3, biglength, biglength);
+		float resumeSize = levelSelectSize*1.2f;
+		float xResumePos = pausePanelRect.x + pausePanelRect.width - resumeSize/1.7f;
+		float yResumePos =  Screen.height*0.65f;
+		resumeRect = new Rect(xResumePos, yResumePos, resumeSize, resumeSize);
  
 		//Power up panel
 		float powerWidth = Screen.width*0.402f;
@@ -414,10 +413,10 @@ public class InGameGUI : MonoBehaviour
 		showTrajectory = GetComponent<ShowTrajectory>();
 		float gameOverWidth = Screen.height*0.647f;
 		gameOverRect = new Rect(Screen.width*0.03f, 0, gameOverWidth, Screen.height);
-		float size3 = Screen.width/15;
-		float xLosePos = gameOverRect.x+gameOverRect.width/1.4f - size3/2;
+		float scoreSize = Screen.width/15;
+		float xLosePos = gameOverRect.x+gameOverRect.width/1.4f - scoreSize/2;
 		float yLosePos = Screen.height*0.705f;
-		loseScoreRect = new Rect(xLosePos, yLosePos, size3, size3*1.2f);
+		loseScoreRect = new Rect(xLosePos, yLosePos, scoreSize, scoreSize*1.2f);
 		height = Screen.height/8;
 		width = height*2;
 		float xHighScorePos = gameOverRect.x+gameOverRect.width/1.6f - width/2;
@@ -428,13 +427,13 @@ public class InGameGUI : MonoBehaviour
 		winRect = new Rect(gameOverRect.x, 0, winPanelWidth, Screen.height);
 		width = winRect.width*0.4f;
 		height = width*0.468f;
-		xPos3 = winRect.x+winRect.width*0.6f - width/2;
-		float yPos4 = winRect.height*0.6f;
-		starDecoratorRect = new Rect(xPos3, yPos4, width, height);
+		float xDecoratorPos = winRect.x+winRect.width*0.6f - width/2;
+		float yDecoratorPos = winRect.height*0.6f;
+		starDecoratorRect = new Rect(xDecoratorPos, yDecoratorPos, width, height);
  
-		float xWinScorePos = winRect.x - size3/2 + winRect.width*0.68f;
+		float xWinScorePos = winRect.x - scoreSize/2 + winRect.width*0.68f;
 		float yWinScorePos = winRect.height*0.74f;
-		winScoreRect = new Rect(xWinScorePos, yWinScorePos, size3, loseScoreRect.height);
+		winScoreRect = new Rect(xWinScorePos, yWinScorePos, scoreSize, loseScoreRect.height);
  
 		//win star positions
 		width = starDecoratorRect.width/6;
