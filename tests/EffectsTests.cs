@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Xunit;
 
-/// <summary>Jobs 15 to 18: camera effects, sound and music, sprites and effects, hints and extras.</summary>
+/// <summary>Camera effects, sound and music, sprites and effects, hints and extras.</summary>
 public class EffectsTests : GameTest {
 	
 	static GameObject Make(string name, float x = 0, float y = 0) { return Scenes.Make(name, null, x, y); }

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Kind = Trigger.TriggerType;
 
-/// <summary>Job 14, movement and hazards, each placed in the running game as a scene would place it.</summary>
+/// <summary>Movement and hazards, each placed in the running game as a scene would place it.</summary>
 public class MechanicsTests : GameTest {
 	
 	static GameObject Box(string name, float x, float y, float size, bool trigger = true, Transform parent = null) {
