@@ -85,10 +85,10 @@ public class GameManager {
 		missedStars = new int[]{1, 1, 1};
 		
 		// Follow Camera
-		Follow f = Utilities.GetComponent<Follow>(Camera.main.transform);
-		f.target = player.transform;
-		f.transform.position = player.myTransform.position;
-		f.StopKillCam();
+		Follow follow = Utilities.GetComponent<Follow>(Camera.main.transform);
+		follow.target = player.transform;
+		follow.transform.position = player.myTransform.position;
+		follow.StopKillCam();
 		
 		StartLevel();
 	}
@@ -216,8 +216,8 @@ public class GameManager {
 		StopPlayerSounds();
 		CheckHighScore();
 		
-		Follow f = Utilities.GetComponent<Follow>(Camera.main.transform);
-		f.KillCam();
+		Follow follow = Utilities.GetComponent<Follow>(Camera.main.transform);
+		follow.KillCam();
 		
 		Utilities.Pause(true);
 		state = States.GameOver;

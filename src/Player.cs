@@ -453,16 +453,16 @@ public class Player : MonoBehaviour
         myTransform.position = origPosition;
         myTransform.eulerAngles = origRotation;
 
-        VikingHelmet[] vhs = Utilities.GetComponentsInChildren<VikingHelmet>(myTransform);
+        VikingHelmet[] helmets = Utilities.GetComponentsInChildren<VikingHelmet>(myTransform);
 
-        foreach(VikingHelmet vh in vhs)
+        foreach(VikingHelmet helmet in helmets)
         {
             // Helmets under the player are hidden unless Director.player still reports having one.
-            if(vh.gameObject.active)
+            if(helmet.gameObject.active)
             {
                 if(!Director.player.HasVikingHelmet())
                 {
-                    vh.gameObject.SetActiveRecursively(false);
+                    helmet.gameObject.SetActiveRecursively(false);
                 }
             }
         }

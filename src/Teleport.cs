@@ -9,7 +9,7 @@ public class Teleport : MonoBehaviour
 	public bool isOneWay;
 	
 	// necessary variables for one-way teleporters
-	Teleport t;
+	Teleport partner;
 
 	// Use this for initialization
 	void Awake ()
@@ -21,12 +21,12 @@ public class Teleport : MonoBehaviour
 		
 		if (otherTeleporter)
 		{
-			t = otherTeleporter.GetComponent<Teleport>();
-			if (!t.otherTeleporter && !isOneWay)
+			partner = otherTeleporter.GetComponent<Teleport>();
+			if (!partner.otherTeleporter && !isOneWay)
 			{
 				// Links the partner back, so setting one end makes a two-way pair unless this end
 				// is one-way.
-				t.otherTeleporter = transform;
+				partner.otherTeleporter = transform;
 			}
 		}
 	}
@@ -36,19 +36,19 @@ public class Teleport : MonoBehaviour
 	{
 		if (!ignore && otherTeleporter)
 		{
-			Transform o = other.transform;
+			Transform traveller = other.transform;
 
-			if(!t.isOneWay)
+			if(!partner.isOneWay)
 			{
 	 			// Stops the arrival from teleporting straight back. OnTriggerExit clears the flag.
-	 			t.ignore = true;
-				o.position = otherTeleporter.position;
-				if (o.CompareTag("Player"))
+	 			partner.ignore = true;
+				traveller.position = otherTeleporter.position;
+				if (traveller.CompareTag("Player"))
 				{
-					Player p = Utilities.GetComponent<Player>(o);
+					Player player = Utilities.GetComponent<Player>(traveller);
 					// The player faces the exit's up axis.
-					p.shootDirection = otherTeleporter.transform.up;
-					p.AdjustPlayerRotation(otherTeleporter.transform.rotation.eulerAngles.z);
+					player.shootDirection = otherTeleporter.transform.up;
+					player.AdjustPlayerRotation(otherTeleporter.transform.rotation.eulerAngles.z);
 					Debug.Log("rotated player");
 				}
 			}

@@ -5,19 +5,19 @@ public class Vignette : MonoBehaviour {
 	
 	public float addIntensity = 10f;
 	public bool setIntensityToThisValue = false;
-	private Vignetting v;
+	private Vignetting vignetting;
 	
 	/// <summary>
 	/// Looks up the effect once, so a vignette added to the camera later is not seen.
 	/// </summary>
 	void Awake() {
-		v = Utilities.GetComponent<Vignetting>(Camera.main.transform);
+		vignetting = Utilities.GetComponent<Vignetting>(Camera.main.transform);
 	}
 	
 	void OnTriggerEnter(Collider other) {
 		if (!other.CompareTag("Player")) return;
 		
-		if (v == null) {
+		if (vignetting == null) {
 			Debug.LogWarning("The camera doesn't have the vignetting image effect attached to it!");
 		}
 		else {
@@ -28,10 +28,10 @@ public class Vignette : MonoBehaviour {
 	void AddVignette() {
 		// Either sets the intensity outright or adds to it, so repeated entries keep stacking.
 		if (setIntensityToThisValue) {
-			v.intensity = addIntensity;		
+			vignetting.intensity = addIntensity;		
 		}
 		else {
-			v.intensity += addIntensity;
+			vignetting.intensity += addIntensity;
 		}
 	}
 }
