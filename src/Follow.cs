@@ -32,13 +32,13 @@ public class Follow : MonoBehaviour
 		origDistance = distance;
 		myTransform = transform;
 		
-		GameObject al = GameObject.Find("Audio Listener");
-		if(al == null)
+		GameObject listener = GameObject.Find("Audio Listener");
+		if(listener == null)
 		{
 			Debug.LogWarning("Audio Listener prefab doesn't exist in this scene");
 			return;
 		}
-		audioListener = al.transform;
+		audioListener = listener.transform;
 	}
 	
 	private void Update()

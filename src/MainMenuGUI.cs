@@ -833,8 +833,8 @@ public class MainMenuGUI : MonoBehaviour
 	void SetSounds()
 	{
 		Transform audioManager = GameObject.Find("Audio").transform;
-		SoundManager sm = Utilities.GetComponent<SoundManager>(audioManager);
-		foreach (PlaySound sound in sm.sounds)
+		SoundManager manager = Utilities.GetComponent<SoundManager>(audioManager);
+		foreach (PlaySound sound in manager.sounds)
 		{
 			// Sound names must be unique; Dictionary.Add throws on a duplicate name.
 			sounds.Add(sound.transform.name, sound);
